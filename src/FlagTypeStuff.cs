@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Holds no fields or behaviour.
+/// </summary>
+[Serializable]
+public class FlagTypeStuff : MonoBehaviour
+{
+	
+}

@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Spawns one fog object at the prefab's own position.
+/// </summary>
+[Serializable]
+public class FogOfWarAbilityButton : AbilityButtonBase
+{
+	public Transform fogOfWar;
+	
+	protected override void performAction() {
+		Transform fw = (Transform)Instantiate(fogOfWar, fogOfWar.transform.position, Quaternion.identity);
+	}
+}

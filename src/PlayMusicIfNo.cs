@@ -1,0 +1,32 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PlayMusicIfNo : MonoBehaviour {
+	public string objectName;
+
+ 	float pauseTime;
+
+	/// <summary>
+	/// Plays only when no object with the given name exists, so a second music source is not
+	/// started on top of one that survived a scene load.
+	/// </summary>
+	public virtual void Awake() {
+		if (null == objectName) return;
+		GameObject find = GameObject.Find(objectName);
+		if (null == find) audio.Play();
+	}
+	
+	/// <summary>
+	/// Keeps the playback position across an app pause so music resumes where it stopped instead of
+	/// from the start.
+	/// </summary>
+	public virtual void OnApplicationPause(bool pause) {
+    	if (pause) {
+			pauseTime = audio.time;
+			audio.Stop();
+		} else {
+			audio.time = pauseTime;
+			audio.Play();			
+		}
+	} 	
+}

@@ -9,7 +9,7 @@ public class AbilitiesMenu : GUITouchable
 {
 	private GUIController guiController;
 	
-	public override void Awake() {
+	public virtual void Awake() {
 		useGUILayout = false;
 		guiController = (GUIController)transform.parent.GetComponent(typeof(GUIController));
 	}

@@ -20,7 +20,7 @@ public class AbilityButtonBase : GUITouchable
 	private static Color ENABLED_COLOR = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 	private static Color DISABLED_COLOR = new Color(0.2f, 0.2f, 0.2f, 0.5f);
 	
-	public override void Awake() {
+	public virtual void Awake() {
 		useGUILayout = false;
 		// Expects the GUIController two levels up the hierarchy.
 		guiController = (GUIController)transform.parent.parent.GetComponent(typeof(GUIController));
@@ -43,7 +43,7 @@ public class AbilityButtonBase : GUITouchable
 		
 	}
 	
-	public override void OnEnable() {
+	public virtual void OnEnable() {
 		guiTexture.color = canUse() ? ENABLED_COLOR : DISABLED_COLOR;
 	}
 	

@@ -70,7 +70,7 @@ public class AquiliferUnit : UnitController {
 	}
 	
 	// Update is called once per frame
-	public override void Update() {
+	public virtual void Update() {
 		// While teleporting the unit is hidden and waits as long as walking the skipped segment
 		// would take.
 		if (Time.time < timeToAppearAfterTeleport) return;
@@ -205,7 +205,7 @@ public class AquiliferUnit : UnitController {
 		return atTheEnd;
 	}
 
-	override public void addLoot(GameObject loot) {
+	virtual public void addLoot(GameObject loot) {
 		if (null != loot) loots.Add(loot);
 	}
 
@@ -237,7 +237,7 @@ public class AquiliferUnit : UnitController {
 		// scale 2 gives a 1 in 100 chance each frame.
 		if (0 == Random.Range(0,
 			Mathf.RoundToInt(AQ_CHANGE_STATE_RND_COEFF / Time.timeScale)))
-			aqIdleState = (UnitState.IDLE != aqIdleState) ? UnitState.IDLE : UnitState.IDLE_ALT;
+			aqIdleState = (UnitState.IDLE != aqIdleState) ? UnitState.IDLE : UnitState.STAND;
 		
 		setState(aqIdleState);
 	}

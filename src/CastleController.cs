@@ -85,7 +85,7 @@ public class CastleController : CastleBase {
 		tryToInst ();
 	}
 
-	public override void Update () {
+	public virtual void Update () {
 		if (insted) {
 			performUnitActions ();
 		}
@@ -206,7 +206,7 @@ public class CastleController : CastleBase {
 		return true;
 	}
 
-	public override bool touched () {
+	protected override bool touched () {
 		if (insted) {
 			Vector2 screenPos = Camera.main.WorldToScreenPoint (transform.position);
 			// The upgrade icon is only shown below the top level, since getUpgrade(level + 1)
@@ -253,7 +253,7 @@ public class CastleController : CastleBase {
 		}
 	}
 
-	public override void onSell () {
+	public virtual void onSell () {
 		int sellPrice = Mathf.RoundToInt (FlagMatchType.PERFECT_MATCH == getMatch (instTarget) ? PERFECT_MATCH_SELL_COEFF * price : NON_PERFECT_MATCH_SELL_COEFF * price);
 		GameGlobals.addGold (sellPrice);
 		AchievementsParamCounter.incIntParameter (AchievementsIntParameter.TOWERS_SOLD);
@@ -336,7 +336,7 @@ public class CastleController : CastleBase {
 		return MATCH_COLOR[(int) getMatch (flag)];
 	}
 
-	public override void setDestFlag (FlagController fController) {
+	public virtual void setDestFlag (FlagController fController) {
 		if (null == fController) {
 			return;
 		}
@@ -370,7 +370,7 @@ public class CastleController : CastleBase {
 		return instTarget.getWaypoints ();
 	}
 	
-	public override void setInstListener (CastleInstListener listener) {
+	public virtual void setInstListener (CastleInstListener listener) {
 		this.instListener = listener;
 	}
 }

@@ -24,7 +24,7 @@ public class CastleIconController : GUITouchable
 	private static Color DISABLED_COLOR = new Color(0.2f, 0.2f, 0.2f, 0.5f);
 	private bool castleInsted = false;
 	
-	public override void Awake() {
+	public virtual void Awake() {
 		useGUILayout = false;
 		guiController = (GUIController)transform.parent.parent.GetComponent(typeof(GUIController));
 		castleController = (CastleController)castle.GetComponent(typeof(CastleController));
@@ -44,7 +44,7 @@ public class CastleIconController : GUITouchable
 		updateEnabledState();
 	}
 	
-	public override void Start() {
+	public virtual void Start() {
 		updateEnabledState();
 	}
 	
@@ -92,7 +92,7 @@ public class CastleIconController : GUITouchable
 		UIGlobals.guiTouch = false;
 	}
 	
-	public override void OnEnable() {
+	public virtual void OnEnable() {
 		castleInsted = false;
 		gameObject.SetActiveRecursively(checkRace());
 		updateEnabledState();

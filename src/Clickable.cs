@@ -17,7 +17,7 @@ public class Clickable : MonoBehaviour {
 	/// <summary>
 	/// Hook for subclasses; the base class does nothing on click.
 	/// </summary>
-	virtual protected void onClick() {
+	virtual public void onClick() {
 	}
 	
 	public virtual bool clicked() {

@@ -34,7 +34,7 @@ public class DifficultyButton : GUIButton
         
     }
     
-    public override void setLevelOnMap(LevelOnMapListener levelOnMap)
+    public virtual void setLevelOnMap(LevelOnMapListener levelOnMap)
     {
         // A null argument keeps the previous listener.
         if (!levelOnMap)	
@@ -43,7 +43,7 @@ public class DifficultyButton : GUIButton
             this.levelOnMap = levelOnMap;
     }
     
-    public override void setActiveState( bool isActive)
+    public virtual void setActiveState( bool isActive)
     {
         // Only the HARD button follows isActive; every other difficulty is always active.
         setIsActive( isActive || GameDifficulty.HARD != difficulty );

@@ -36,7 +36,7 @@ public class EnemiesManager : EnemiesTracker
 	private float timeCum;
 	private bool makeEnemiesSlow;
 	
-	public override void Awake()
+	public virtual void Awake()
 	{
 		// Any difficulty other than EASY or HARD keeps the inspector-assigned waves array.
 		GameDifficulty curDiff = GameGlobals.getDifficulty();
@@ -52,12 +52,12 @@ public class EnemiesManager : EnemiesTracker
 		countEnemiesInWaves();
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{
 		Invoke("sendNextWave", delayBetweenWaves);
 	}
 	
-	public override void Update()
+	public virtual void Update()
 	{
 		timeCum += Time.deltaTime;
 		EnemyController curEnemy;
@@ -266,7 +266,7 @@ public class EnemiesManager : EnemiesTracker
 	/// Returns an array of exactly amount slots. When fewer visible enemies exist, the trailing
 	/// slots stay null.
 	/// </summary>
-	public override EnemyController[] getRandomVisibleEnemies(int amount)
+	public virtual EnemyController[] getRandomVisibleEnemies(int amount)
 	{
 		int numEnemies = enemies.Values.Count;
 		EnemyController[] enemiesArr = new EnemyController[numEnemies];
@@ -309,14 +309,14 @@ public class EnemiesManager : EnemiesTracker
         }
 	}
 	
-	public override void setSlowSpeed()
+	public virtual void setSlowSpeed()
 	{
 		// Slowness is reapplied to every enemy each frame, so enemies spawned later are slowed
 		// too.
 		makeEnemiesSlow = true;
 	}
 	
-	public override void setDefaultSpeed()
+	public virtual void setDefaultSpeed()
 	{
 		makeEnemiesSlow = false;
 		foreach (EnemyController c in enemies.Values)

@@ -57,7 +57,7 @@ public class EnemyController : TrackerCallback
 	private bool killed = false;
 	private bool inCave;
 	
-	public override void _Awake()
+	public virtual void _Awake()
 	{
 		EnemyParameters.init();
 		speed = EnemyParameters.getMoveSpeed(movementSpeed);
@@ -65,7 +65,7 @@ public class EnemyController : TrackerCallback
 		cachedTransform = transform;
 	}
 	
-	public override void _Start()
+	public virtual void _Start()
 	{
 		eAnim = (EnemyAnimator)GetComponent(typeof(EnemyAnimator));
 		// Waypoints are raised by half the sprite height so the sprite stands on the path.
@@ -95,7 +95,7 @@ public class EnemyController : TrackerCallback
 		attackOldTime = Time.time - attackDelay;
 	}
 	
-	public override void destroyEnemy()
+	public virtual void destroyEnemy()
 	{
 		// The guard makes repeated calls harmless, e.g. a delayed call after reaching the camp.
 		if (destroyed)
@@ -123,12 +123,12 @@ public class EnemyController : TrackerCallback
 		destroyed = true;
 	}
 
-	public override void _Update()
+	public virtual void _Update()
 	{
 		_Update(Time.deltaTime);
 	}
 	
-	public override void _Update(float deltaTime)
+	public virtual void _Update(float deltaTime)
 	{
 		if (killed)
 		{
@@ -227,7 +227,7 @@ public class EnemyController : TrackerCallback
 		}
 	}
 	
-	public override void attack(GameObject unit, UnitController unitController)
+	public virtual void attack(GameObject unit, UnitController unitController)
 	{
 		state = (aggred && null != aggredUnit && null != bullet) ?
 				EnemyState.ATTACK_ALT : EnemyState.ATTACK;
@@ -257,7 +257,7 @@ public class EnemyController : TrackerCallback
 		b.damage = damage;
 	}
 	
-	public override void attacked(float damage)
+	public virtual void attacked(float damage)
 	{
 		if (killed || destroyed)
 		{
@@ -280,12 +280,12 @@ public class EnemyController : TrackerCallback
 		}
 	}
 	
-	public override bool isAggred()
+	public virtual bool isAggred()
 	{
 		return aggred;
 	}
 	
-	public override void aggr(GameObject unit)
+	public virtual void aggr(GameObject unit)
 	{
 		if (unit)
 		{
@@ -300,12 +300,12 @@ public class EnemyController : TrackerCallback
 		}
 	}
 	
-	public override EnemyState getState()
+	public virtual EnemyState getState()
 	{
 		return state;
 	}
 	
-	public override Vector3 getDirection()
+	public virtual Vector3 getDirection()
 	{
 		return dir;
 	}
@@ -329,7 +329,7 @@ public class EnemyController : TrackerCallback
 	/// The aggro roll is made once per unit id and cached, so the same unit gets a consistent
 	/// answer.
 	/// </summary>
-	public override bool isAggrable(int unitId)
+	public virtual bool isAggrable(int unitId)
 	{
 		if (!canBeAggred.ContainsKey(unitId))
 		{
@@ -338,7 +338,7 @@ public class EnemyController : TrackerCallback
 		return RuntimeServices.UnboxBoolean(canBeAggred[unitId]);
 	}
 	
-	public override bool needNearUnit()
+	public virtual bool needNearUnit()
 	{
 		return null != bullet && MathUtils.realGt(getNearUnitDist(), attackRadius);
 	}
@@ -349,7 +349,7 @@ public class EnemyController : TrackerCallback
 			Vector3.Distance(nearUnit.transform.position, cachedTransform.position);
 	}
 	
-	public override void setNearUnit(GameObject unit)
+	public virtual void setNearUnit(GameObject unit)
 	{
 		float curDist = getNearUnitDist();
 		float newDist = null == unit ? float.MaxValue :
@@ -362,12 +362,12 @@ public class EnemyController : TrackerCallback
 		}
 	}
 	
-	public override void setEnemiesTracker(EnemiesTracker tracker)
+	public virtual void setEnemiesTracker(EnemiesTracker tracker)
 	{
 		enemiesTracker = tracker;
 	}
 	
-	public override void setLoot(Transform loot)
+	public virtual void setLoot(Transform loot)
 	{
 		this.loot = loot;
 	}
@@ -389,12 +389,12 @@ public class EnemyController : TrackerCallback
 		controller.setEdge(rawWP[nextPoint - 1], rawWP[nextPoint]);
 	}
 	
-	public override void setId(int id)
+	public virtual void setId(int id)
 	{
 		this.id = id;
 	}
 	
-	public override Vector2 getVelocity()
+	public virtual Vector2 getVelocity()
 	{
 		return velocity;
 	}
@@ -425,33 +425,33 @@ public class EnemyController : TrackerCallback
 		this.Invoke("destroyEnemy", DEATH_ANIM_DELAY);
 	}
 	
-	public override Vector3 getPos()
+	public virtual Vector3 getPos()
 	{
 		return cachedTransform.position;
 	}
 	
-	public override bool isInCave()
+	public virtual bool isInCave()
 	{
 		// Extra-fast movers count as in the cave, so random targeting never picks path showers.
 		return inCave || MathUtils.realEq(speed, EnemyParameters.getMoveSpeed(EnemyMoveSpeed.MOVE_EXTRA_FAST));
 	}
 	
-	public override float getHeightOffset()
+	public virtual float getHeightOffset()
 	{
 		return heightOffset.y;
 	}
 	
-	public override void setDefaultSpeed()
+	public virtual void setDefaultSpeed()
 	{
 		speed = EnemyParameters.getMoveSpeed(movementSpeed);
 	}
 	
-	public override void setSlowSpeed()
+	public virtual void setSlowSpeed()
 	{
 		speed = EnemyParameters.getMoveSpeed(EnemyMoveSpeed.MOVE_SLOW);
 	}
 	
-	public override void setExtraFastSpeed()
+	public virtual void setExtraFastSpeed()
 	{
 		speed = EnemyParameters.getMoveSpeed(EnemyMoveSpeed.MOVE_EXTRA_FAST);
 	}

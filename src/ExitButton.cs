@@ -9,7 +9,7 @@ public class ExitButton : GUIButton
 {	
 	private static string MAP_LEVEL = "Map";
 	
-	public override void Start() {
+	public virtual void Start() {
 		useGUILayout = false;
 		setBlockable(false);
 	}

@@ -33,14 +33,14 @@ public class FlagController : Clickable
 	private int oldLayer;
 	private GUIController guiController;
 	
-	public override void Awake() {
+	public virtual void Awake() {
 		box = (BoxCollider)GetComponent(typeof(BoxCollider));
 		GameObject guiObj = GameObject.Find(GUI_CONTROLLER_OBJ);
 		if(guiObj) guiController = (GUIController)guiObj.GetComponent(typeof(GUIController));
 		if(!guiController) Debug.Log("Tower menu is inaccessible.");
 	}
 	
-	public override void Start()
+	public virtual void Start()
 	{	
 		spriteInfo.prepare();
 		spriteManager = (LinkedSpriteManager)spriteInfo.spriteManagerObject.GetComponent(typeof(LinkedSpriteManager));
@@ -89,13 +89,13 @@ public class FlagController : Clickable
 	/// <summary>
 	/// Restores the layer saved by inst(); calling this before inst() sets the layer to 0.
 	/// </summary>
-	public override void makeFree() {
+	public virtual void makeFree() {
 		gameObject.layer = oldLayer;
 		spriteManager.ShowSprite(signsprite);
 		spriteManager.ShowSprite(sprite);
 	}
 	
-	public override void inst() {
+	public virtual void inst() {
 		oldLayer = gameObject.layer;
 		// Keeps taps from reaching this flag while a castle occupies it.
 		gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
@@ -103,12 +103,12 @@ public class FlagController : Clickable
 		spriteManager.HideSprite(sprite);
 	}
 
-	public override Vector3 getPos (float z, float height) {
+	public virtual Vector3 getPos (float z, float height) {
 		// Same bottom alignment as in Start, for an object of the given height.
 		return new Vector3(transform.position.x, transform.position.y + 0.5f*(height - box.size.y), z);
 	}
 
-	public override GameObject[] getWaypoints() {
+	public virtual GameObject[] getWaypoints() {
 		return way;
 	}
 	
@@ -126,7 +126,7 @@ public class FlagController : Clickable
 		return false;
 	}
 	
-	public override void OnDrawGizmosSelected() {
+	public virtual void OnDrawGizmosSelected() {
 		Gizmos.color = Color.blue;
 		
 		int count = way.Length;

@@ -10,7 +10,7 @@ public class GUIButton : GUITouchable
 	public Texture2D passiveTexture;
 	public Texture2D activeTexture;
 	
-	public override void Awake() {
+	public virtual void Awake() {
 		toSendUpDownEvents( true );
 	}
 	

@@ -187,10 +187,10 @@ public class GameGlobals
 		overalExp = 0;
 		waveExp = 0;
 		// Progress is saved and victory shown only if the camp still has lives. An undamaged camp
-		// earns COMPLETED_EXCELLENT.
+		// earns PERFECT_COMPLETED.
 		if (0 < getLifes())
 		{
-			new LevelsSerializer().saveLevelsInfo(GameGlobals.getDifficulty(), 0 < campDamage ? LevelState.COMPLETED : LevelState.COMPLETED_EXCELLENT);
+			new LevelsSerializer().saveLevelsInfo(GameGlobals.getDifficulty(), 0 < campDamage ? LevelState.COMPLETED : LevelState.PERFECT_COMPLETED);
 			PlayerPrefs.SetInt(EXP_SAVE_KEY, experience);
 			OpenFeint.SubmitHighScore(experience, EXP_HIGHSCORE_MSG + experience, EXP_LEADERBOARD_ID, true);
 			if (camp)

@@ -49,7 +49,7 @@ public class HeroUnit : CloseCombatUnit {
 	/// <summary>
 	/// Goes up at most one level per call even if experience covers several thresholds.
 	/// </summary>
-	override public void updateLevel() {
+	virtual public void updateLevel() {
 		int exp = GameGlobals.getExp();
 		if (@params.getNextLevelExp() <= exp)
 			@params.incLevel();

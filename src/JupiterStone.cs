@@ -90,7 +90,7 @@ public class JupiterStone : MonoBehaviour
 		spriteInfo.worldSize.x = UnityEngine.Random.Range(DIAMETER_MIN, DIAMETER_MAX);
         spriteInfo.worldSize.y = spriteInfo.worldSize.x;
 
-		spriteInfo.spriteManagerObject = SpriteManagersController.getSMObj(SpriteManagerName.SMLevel);
+		spriteInfo.spriteManagerObject = SpriteManagersController.getSMObj(SpriteManagerName.SPRITE_MANAGER_LEVEL_OBJECTS);
 		spriteManager = (LinkedSpriteManager)spriteInfo.spriteManagerObject.GetComponent(typeof(LinkedSpriteManager));
 
 		sprite = spriteManager.AddSprite(

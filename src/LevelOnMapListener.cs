@@ -38,7 +38,7 @@ public class LevelOnMapListener : Clickable
     /// Works out this map node's state, then adds the node sprite and, when opened, a star sprite
     /// above it.
     /// </summary>
-    public override void Start()
+    public virtual void Start()
     {
         initStatic();
         GameGlobals.resetState();
@@ -144,14 +144,14 @@ public class LevelOnMapListener : Clickable
     /// After loadLevel reaches the loader scene, passes the level name to SceneLoader and then
     /// destroys the kept parent object.
     /// </summary>
-    public override void OnLevelWasLoaded(){
+    public virtual void OnLevelWasLoaded(){
         if(wasClicked && LEVEL_LOADER_SCENE == Application.loadedLevelName){
             SceneLoader sceneLoader = (SceneLoader) Camera.main.GetComponent(typeof (SceneLoader));
             sceneLoader.levelName = level;
             Object.Destroy(transform.parent.gameObject);
         }
     }
-    public override void  OnDrawGizmos (){
+    public virtual void  OnDrawGizmos (){
 		Gizmos.color = Color.red;
 		Gizmos.DrawSphere (transform.position, GIZMOS_RADIUS);
 	}
@@ -173,7 +173,7 @@ public class LevelOnMapListener : Clickable
     /// Keeps the parent alive across the load so OnLevelWasLoaded can pass the level name to the
     /// loader scene.
     /// </summary>
-    public override void loadLevel(){
+    public virtual void loadLevel(){
         wasClicked = true;
         GameGlobals.setNight(night);
         GameGlobals.setLevelRace(race);
@@ -191,5 +191,5 @@ public class LevelOnMapListener : Clickable
             STARS_POS.SetValue(-1 , 2, 0);      STARS_POS.SetValue(0    , 2, 1);    STARS_POS.SetValue(1   , 2, 2);
         }
     }
-    public override void  Main (){}
+    public virtual void  Main (){}
 }

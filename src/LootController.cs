@@ -25,7 +25,7 @@ public class LootController : Clickable
     private UVAnimation lootAnim = new UVAnimation();
     private UVAnimation lootCollectedAnim = new UVAnimation();
 
-	public override void Start() {
+	public virtual void Start() {
         setPriority(LOOT_PRIOR);
         spriteInfo.prepare();
         spriteManager = (LinkedSpriteManager) spriteInfo.spriteManagerObject.GetComponent(typeof (LinkedSpriteManager));
@@ -62,7 +62,7 @@ public class LootController : Clickable
     /// Removes the sprite from its manager before destroying the object, so the manager holds no
     /// dead sprite.
     /// </summary>
-    public override void destroy(){
+    public virtual void destroy(){
     	spriteManager.RemoveSprite(sprite);
     	Object.Destroy(gameObject);
     }
@@ -87,20 +87,20 @@ public class LootController : Clickable
         sprite.PlayAnim(lootCollectedAnim);
     }
 
-    public override Edge getEdge(){
+    public virtual Edge getEdge(){
         return edge;
     }
-    public override void setEdge(GameObject u, GameObject v){
+    public virtual void setEdge(GameObject u, GameObject v){
         edge = new Edge(u, v);
     }
-    public override Vector3 getOffset(){
+    public virtual Vector3 getOffset(){
         // Half the sprite height, so the anchor is its vertical centre.
         return new Vector3(0, spriteInfo.worldSize.y * 0.5f, 0);
     }
 
-    public override void gathered(){
+    public virtual void gathered(){
         AchievementsParamCounter.incIntParameter(AchievementsIntParameter.LOOTS_COLLECTED);
         GameGlobals.addExp(LOOT_GATHER_EXP);
     }
-    public override void  Main (){}
+    public virtual void  Main (){}
 }

@@ -9,7 +9,7 @@ public class ReplayButton : GUIButton
 	
 	private string level;
 	
-	public override void Start () 
+	public virtual void Start () 
 	{
 		useGUILayout = false;
 		setBlockable(false);

@@ -7,7 +7,7 @@ public class ResumeButton : GUIButton
 {
 	public GameObject pauseIcon;
 	
-	public override void Start ()
+	public virtual void Start ()
 	{
 		useGUILayout = false;
 		// Must stay usable while the UI is blocked by the pause.

@@ -6,7 +6,7 @@ public class SellCastle : GUITouchable {
 
 	private CastleController castleController;
 
-	public override void Start () {
+	public virtual void Start () {
 		// The sell icon must be a child of the tower it sells.
 		castleController = (CastleController) transform.parent.GetComponent (typeof(CastleController));
 	}

@@ -12,7 +12,7 @@ public class UpgradeCastle : GUITouchable {
 	private CastleBase castleController;
 	private ShowHideGUITexture tooltipController;
 
-	public override void Start() {		
+	public virtual void Start() {		
 		castleController = (CastleBase) transform.parent.GetComponent (typeof(CastleBase));
 		updateEnabledState ();
 		setUpTooltip ();

@@ -7,6 +7,7 @@ public class ProgressTests
 	public ProgressTests()
 	{
 		Engine.reset();
+		PlayerPrefs.DeleteAll();
 		Engine.addScene("1Level", () => { });
 		Engine.start("1Level");
 	}

@@ -22,6 +22,7 @@ public class LinkedSpriteManager : MonoBehaviour
 		s.width = width;
 		s.height = height;
 		s.offset = offset;
+		s.pixelRect = new Rect(leftPixelX, bottomPixelY, pixelWidth, pixelHeight);
 		s.lowerLeftUV = PixelCoordToUVCoord(new Vector2(leftPixelX, bottomPixelY));
 		s.uvDimensions = PixelSpaceToUVSpace(new Vector2(pixelWidth, pixelHeight));
 		sprites.Add(s);

@@ -6,6 +6,7 @@ public class Sprite
 	public GameObject client;
 	public float width, height;
 	public Vector3 offset;
+	public Rect pixelRect;
 	public Vector2 lowerLeftUV, uvDimensions;
 	public bool hidden;
 	public int drawLayer;

@@ -11,6 +11,7 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float time;
 		public bool isPlaying;
+		public bool playOnAwake = true;
 
 		public void Play()
 		{

@@ -50,7 +50,7 @@ namespace UnityEngine
 
 		public static void write(string line) { output(line); }
 
-		/// <summary>Forgets every object, scene, timer and saved pref: a fresh player.</summary>
+		/// <summary>Forgets every object, scene and timer: a fresh player. PlayerPrefs stay, as on a phone.</summary>
 		public static void reset()
 		{
 			foreach (GameObject go in objects) go.destroyed = true;
@@ -69,7 +69,6 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Time.reset();
 			Input.clear();
-			PlayerPrefs.DeleteAll();
 		}
 
 		public static void addScene(string name, Action builder)
@@ -157,6 +156,7 @@ namespace UnityEngine
 		{
 			if (c.awoken) return;
 			c.awoken = true;
+			if (c is AudioSource && ((AudioSource)c).playOnAwake && null != ((AudioSource)c).clip) ((AudioSource)c).Play();
 			send(c, "Awake");
 			if (alive(c)) send(c, "OnEnable");
 		}

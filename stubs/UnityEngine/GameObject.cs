@@ -78,6 +78,8 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
 
+		public Component[] GetComponents(Type type) { return components.FindAll(c => type.IsInstanceOfType(c)).ToArray(); }
+
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> found = new List<Component>();

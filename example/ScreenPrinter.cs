@@ -1,0 +1,64 @@
+// The player's view of the screen: what `show` and `gizmos` print, in screen pixels.
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public static class ScreenPrinter
+{
+	/// <summary>Names of the regions of the placeholder sprite sheets, by manager and pixel corner.</summary>
+	public static readonly Dictionary<string, string> regions = new Dictionary<string, string>();
+
+	private static string f(float v) { return v.ToString("0.#", CultureInfo.InvariantCulture); }
+
+	private static string at(Vector2 p) { return "(" + f(p.x) + ", " + f(p.y) + ")"; }
+
+	public static void show()
+	{
+		Engine.write("screen: " + Application.loadedLevelName + " time " + f(Time.time) + " timeScale " + f(Time.timeScale));
+		Camera cam = Camera.main;
+		Engine.labels.Clear();
+		foreach (GameObject go in Engine.sceneObjects())
+		{
+			foreach (Component c in go.GetComponents(typeof(Component)))
+			{
+				if (c is GUITexture)
+				{
+					GUITexture t = (GUITexture)c;
+					Engine.write("texture " + go.name + " \"" + (t.texture ? t.texture.name : "") + "\" " + t.screenRect + " " + t.color);
+				}
+				else if (c is GUIText)
+					Engine.write("text " + go.name + " \"" + ((GUIText)c).text + "\" at " + at(((GUIText)c).screenPosition));
+				else if (c is TextMesh && cam)
+					Engine.write("mesh " + go.name + " \"" + ((TextMesh)c).text + "\" at " + at(cam.WorldToScreenPoint(go.transform.position)));
+				else if (c is Renderer && null != ((Renderer)c).material)
+					Engine.write("material " + go.name + " \"" + ((Renderer)c).material.name + "\"");
+				else if (c is LinkedSpriteManager && cam)
+					foreach (Sprite s in ((LinkedSpriteManager)c).sprites)
+						if (!s.hidden && s.client)
+							Engine.write("sprite " + s.client.name + " \"" + region(go, s) + "\" at " + at(cam.WorldToScreenPoint(s.client.transform.position + s.offset))
+								+ (null != s.animation && null != s.animation.name ? " playing " + s.animation.name : ""));
+				else if (c is MonoBehaviour)
+					Engine.send(c, "OnGUI");
+			}
+		}
+		foreach (string label in Engine.labels) Engine.write("label " + label);
+	}
+
+	private static string region(GameObject manager, Sprite s)
+	{
+		string name;
+		return regions.TryGetValue(manager.name + "@" + f(s.pixelRect.x) + "," + f(s.pixelRect.y), out name) ? name : s.pixelRect.ToString();
+	}
+
+	public static void gizmos()
+	{
+		Engine.drawn.Clear();
+		foreach (GameObject go in Engine.sceneObjects())
+			foreach (Component c in go.GetComponents(typeof(MonoBehaviour)))
+			{
+				Engine.send(c, "OnDrawGizmos");
+				Engine.send(c, "OnDrawGizmosSelected");
+			}
+		foreach (string d in Engine.drawn) Engine.write("gizmo " + d);
+	}
+}

@@ -12,6 +12,7 @@ public static partial class Scenes
 	public static void register()
 	{
 		buildMapPrefabs();
+		registerMenuScreens();
 		Engine.addScene("Title", title);
 		Engine.addScene("Map", map);
 		Engine.addScene("Blank", blank);

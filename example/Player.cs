@@ -23,6 +23,12 @@ public class Player
 	/// <summary>Starts the game and plays the commands one a line until they end or the game quits.</summary>
 	public static void run(string[] args, IEnumerable<string> commands, Action<string> output)
 	{
+		start(args, output);
+		play(commands);
+	}
+
+	public static void start(string[] args, Action<string> output)
+	{
 		Engine.reset();
 		Engine.output = output;
 		UnityEngine.Random.seed = 1;
@@ -37,6 +43,10 @@ public class Player
 			}
 		Scenes.register();
 		Engine.start("Title");
+	}
+
+	public static void play(IEnumerable<string> commands)
+	{
 		foreach (string command in commands)
 		{
 			if (Engine.quit) break;

@@ -13,6 +13,7 @@ public static partial class Scenes
 	{
 		buildMapPrefabs();
 		registerMenuScreens();
+		registerLevels();
 		Engine.addScene("Title", title);
 		Engine.addScene("Map", map);
 		Engine.addScene("Blank", blank);

@@ -33,10 +33,15 @@ public static class ScreenPrinter
 				else if (c is Renderer && null != ((Renderer)c).material)
 					Engine.write("material " + go.name + " \"" + ((Renderer)c).material.name + "\"");
 				else if (c is LinkedSpriteManager && cam)
+				{
 					foreach (Sprite s in ((LinkedSpriteManager)c).sprites)
-						if (!s.hidden && s.client)
-							Engine.write("sprite " + s.client.name + " \"" + region(go, s) + "\" at " + at(cam.WorldToScreenPoint(s.client.transform.position + s.offset))
+					{
+						Vector3 p = s.client ? cam.WorldToScreenPoint(s.client.transform.position + s.offset) : Vector3.zero;
+						if (!s.hidden && s.client && p.z <= cam.farClipPlane)
+							Engine.write("sprite " + s.client.name + " \"" + region(go, s) + "\" at " + at(p)
 								+ (null != s.animation && null != s.animation.name ? " playing " + s.animation.name : ""));
+					}
+				}
 				else if (c is MonoBehaviour)
 					Engine.send(c, "OnGUI");
 			}

@@ -177,7 +177,7 @@ public class EnemyController : TrackerCallback
 		float currentSpeed = speed * deltaTime;
 		// Overshoot is clamped to the remaining distance, so the enemy stops exactly on the
 		// waypoint.
-		if (MathUtils.realLs(len, currentSpeed))
+		if (MathUtils.realLsEq(len, currentSpeed))
 		{
 			currentSpeed = len;
 			nextPoint++;

@@ -36,7 +36,7 @@ public class MapTests
 		lines = Play.run("tap 240 160", "wait 1", "tap 120 160", "tap 240 160", "show", "wait 1");
 		Assert.Contains("sound: 1_selected_choice_invisible_mixdown from 0", lines);
 		Assert.Contains("material CampaignScreen \"celtic campaign\"", Play.screen(lines));
-		Assert.Contains("log: Level '1Level' (-1) couldn't be loaded because it has not been added to the build settings.", lines);
+		Assert.Equal("scene: 1Level", lines.FindLast(l => l.StartsWith("scene: ")));
 		Assert.Equal(GameDifficulty.NORMAL, GameGlobals.getDifficulty());
 		Assert.Equal(Race.CELTIC, GameGlobals.getLevelRace());
 		Assert.False(GameGlobals.isNight());

@@ -10,13 +10,33 @@ public static class Play
 {
 	public static List<string> run(params string[] commands) { return runWith(new string[0], commands); }
 
+	private static List<string> lines;
+
 	public static List<string> runWith(string[] args, params string[] commands)
 	{
-		List<string> lines = new List<string>();
-		Player.run(args, commands, lines.Add);
-		Assert.Empty(Engine.errors);
-		return lines;
+		lines = new List<string>();
+		Player.start(args, l => lines.Add(l));
+		return more(commands);
 	}
+
+	/// <summary>Goes on with the running game: what it printed for these commands.</summary>
+	public static List<string> more(params string[] commands)
+	{
+		int from = lines.Count;
+		Player.play(commands);
+		Assert.Empty(Engine.errors);
+		return lines.GetRange(from, lines.Count - from);
+	}
+
+	public const string EASY = "tap 240 210", NORMAL = "tap 240 160", HARD = "tap 240 110";
+
+	/// <summary>From the title to level 1 on a difficulty, past its two help slides, then the commands.</summary>
+	public static List<string> level1(string difficulty, params string[] commands)
+	{
+		return run(new[] { "tap 240 160", "wait 1", "tap 120 160", difficulty, "wait 0.5", "tap 240 160", "tap 240 160" }.Concat(commands).ToArray());
+	}
+
+	public static int count(List<string> lines, string start) { return lines.Count(l => l.StartsWith(start)); }
 
 	/// <summary>Fresh saved state, with the given saved level results.</summary>
 	public static void saved(params object[] levelAndScore)

@@ -5,6 +5,7 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 160;
 		public float nearClipPlane = 0.3f;
+		public float farClipPlane = 1000;
 
 		public static Camera main
 		{

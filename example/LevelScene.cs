@@ -54,11 +54,11 @@ public static partial class Scenes
 		GameObject[] a = {
 			waypoint(points.transform, "10", -380, 100, false), waypoint(points.transform, "11", -250, 100, false),
 			waypoint(points.transform, "12", -150, 60, true), waypoint(points.transform, "13", -60, 60, true),
-			waypoint(points.transform, "14", 100, 0, false) };
+			waypoint(points.transform, "14", 40, 10, false) };
 		GameObject[] b = {
 			waypoint(points.transform, "20", -380, -120, false), waypoint(points.transform, "21", -200, -120, false),
-			waypoint(points.transform, "22", 0, -90, false), waypoint(points.transform, "23", 120, -60, false) };
-		GameObject[] c = { waypoint(points.transform, "30", 220, -40, false), waypoint(points.transform, "31", 380, -40, false) };
+			waypoint(points.transform, "22", -20, -90, false), waypoint(points.transform, "23", 60, -70, false) };
+		GameObject[] c = { waypoint(points.transform, "30", 120, -40, false), waypoint(points.transform, "31", 230, -40, false) };
 		GameObject wayA = way("WayNorth", a[0], a[1], a[2], a[3], a[4], c[0]);
 		GameObject wayB = way("WaySouth", b[0], b[1], b[2], b[3], c[0]);
 
@@ -75,7 +75,7 @@ public static partial class Scenes
 		controllers.AddComponent<AchievementsParamCounter>();
 		controllers.AddComponent<SpriteManagersController>().spriteManagers = new GameObject[] { levelSheet, overSheet };
 
-		flag("NearFlag", FlagType.NEAR_BATTLE, -200, 135, a[0], a[1], a[2]);
+		flag("NearFlag", FlagType.NEAR_BATTLE, -160, 120, a[1], a[2], a[3]);
 		flag("MiddleFlag", FlagType.MIDDLE_BATTLE, -100, -70, b[1], b[2], b[3]);
 		flag("FarFlag", FlagType.FAR_BATTLE, 30, 50, a[3], a[4], c[0]);
 		camp(c);
@@ -115,9 +115,9 @@ public static partial class Scenes
 
 	private static void camp(GameObject[] waypoints)
 	{
-		GameObject camp = Make.obj("Camp", null, 300, -20, 0);
+		GameObject camp = Make.obj("Camp", null, 170, -20, 0);
 		SphereCollider range = camp.AddComponent<SphereCollider>();
-		range.radius = 110;
+		range.radius = 80;
 		range.isTrigger = true;
 		camp.AddComponent<ObjectsInTriggerTracker>();
 		CampController c = camp.AddComponent<CampController>();
@@ -133,8 +133,8 @@ public static partial class Scenes
 		c.flagSpriteInfoUp = levelSprite("fortified camp flag", 208, 192, 16, 32, 8, 16);
 		c.flagAnimation = anim(0, 1);
 		c.visCircle = levelSprite("range circle", 256, 0, 128, 128, 140, 140);
-		Make.obj("LevelFlag", camp.transform, 300, 20, -1).AddComponent<LevelFlagController>();
-		Make.box(Make.obj("TapArea", camp.transform, 300, -20, 0), 60, 50, 10);
+		Make.obj("LevelFlag", camp.transform, 170, 20, -1).AddComponent<LevelFlagController>();
+		Make.box(Make.obj("TapArea", camp.transform, 170, -20, 0), 60, 50, 10);
 	}
 
 	private static GameObject guiText<T>(Transform parent, string name, float x, float y) where T : Component

@@ -19,6 +19,7 @@ public static class ScreenPrinter
 		Engine.labels.Clear();
 		foreach (GameObject go in Engine.sceneObjects())
 		{
+			if (!go.active) continue;
 			foreach (Component c in go.GetComponents(typeof(Component)))
 			{
 				if (c is GUITexture)
@@ -58,7 +59,7 @@ public static class ScreenPrinter
 	public static void gizmos()
 	{
 		Engine.drawn.Clear();
-		foreach (GameObject go in Engine.sceneObjects())
+		foreach (GameObject go in Engine.sceneObjects().FindAll(o => o.active))
 			foreach (Component c in go.GetComponents(typeof(MonoBehaviour)))
 			{
 				Engine.send(c, "OnDrawGizmos");

@@ -28,18 +28,17 @@ public class LevelTests
 		EnemyController hidden = enemies("Barbarian").Single(e => 1000 == e.transform.position.z);
 		Assert.Equal(new Vector2(-60, 73), (Vector2)hidden.transform.position);
 		Assert.Equal(3, Play.count(lines, "sprite Barbarian(Clone)"));
-		lines = Play.more("wait 11", "show");
-		Assert.Contains("text Lives \"9\" at (90, 300)", lines);
-		Assert.Contains("text Wave \"Wave 1/3\" at (300, 300)", lines);
-		lines = Play.more("wait 15", "show");
+		lines = Play.more("wait 18", "show");
 		Assert.Contains("text Wave \"Wave 2/3\" at (300, 300)", lines);
+		lines = Play.more("wait 27", "show");
+		Assert.Contains("text Wave \"Wave 3/3\" at (300, 300)", lines);
 	}
 
 	[Fact]
 	public void atZeroLivesTheDefeatShowsTheUiBlocksAndTheMapLoads()
 	{
 		Play.saved("1Level", 1);
-		List<string> lines = Play.level1(Play.HARD, "wait 80");
+		List<string> lines = Play.level1(Play.HARD, "wait 70");
 		for (int i = 0; i < 60 && !lines.Contains("sound: defeat horn"); i++) lines = Play.more("wait 0.5");
 		Assert.Contains("sound: defeat horn", lines);
 		Assert.True(UIGlobals.blockUI);

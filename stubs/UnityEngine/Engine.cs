@@ -95,7 +95,8 @@ namespace UnityEngine
 			return found;
 		}
 
-		public static List<GameObject> sceneObjects() { return activeObjects(); }
+		/// <summary>The scene's objects, inactive ones too.</summary>
+		public static List<GameObject> sceneObjects() { return new List<GameObject>(objects); }
 
 		// ---- messages ----
 

@@ -113,4 +113,46 @@ public class CampTests
 		Assert.True(Vector3.Distance(aquilifer.transform.position, home) <= 2);
 		Assert.InRange(lifetime * 0.2f, 2.8f, 3.4f);
 	}
+
+	[Fact]
+	public void clearingTheLastWaveWinsSavesTheResultOpensTheRaceAndTheMapShowsIt()
+	{
+		List<string> lines = Play.level1(Play.EASY);
+		for (int i = 0; i < 120 && !lines.Contains("sound: victory fanfare"); i++) lines.AddRange(Play.more("wait 0.5"));
+		int exp = GameGlobals.getExp();
+		Assert.Contains("leaderboard 590304: " + exp + " \"Your experience is " + exp + "\"", lines);
+		Assert.Equal(exp, PlayerPrefs.GetInt("HeroExp"));
+		Assert.Equal(1, PlayerPrefs.GetInt("CampLevel"));
+		Assert.Equal(2, new LevelsSerializer().loadLevelsInfo()["1Level"]);
+		Assert.Equal(1, PlayerPrefs.GetInt("ACHIEVEMENT_747382"));
+		Assert.Equal((int)Race.CELTIC, PlayerPrefs.GetInt("RacesDestroyed"));
+		lines = Play.more("show");
+		Assert.Contains(lines, l => l.StartsWith("texture Victory \"victory\""));
+		lines = Play.more("wait 4.4");
+		Assert.DoesNotContain("scene: Map", lines);
+		lines = Play.more("wait 0.2", "show");
+		Assert.Contains("sprite 1Level \"1 stars\" at (120, 142)", lines);
+		Assert.Contains("sprite 2Level \"opened\" at (240, 200)", lines);
+		lines = Play.more("wait 1", "tap 120 160", Play.EASY, "wait 0.5", "tap 240 160", "tap 240 160", "tap 140 90", "show");
+		Assert.Contains(lines, l => l.StartsWith("texture MixedTowerIcon"));
+	}
+
+	[Fact]
+	public void countersAreSavedAndCappedAndTheirThresholdsOpenAchievementsThatTheScreenShows()
+	{
+		PlayerPrefs.SetInt("GoldsEarned", 9999995);
+		List<string> lines = Play.level1(Play.NORMAL, "wait 30");
+		Assert.Equal(1, PlayerPrefs.GetInt("WavesFinished"));
+		Assert.Equal(1, PlayerPrefs.GetInt("ACHIEVEMENT_663812"));
+		Assert.Equal(10000000, PlayerPrefs.GetInt("GoldsEarned"));
+		lines = Play.more("tap 455 295", "tap 240 110", "wait 1", "tap 410 25", "wait 0.1", "show");
+		Assert.Contains("leaderboard 590344: 10000000 \"Gold earned: 10000000\"", lines);
+		Assert.Equal("silver medal", lines.Find(l => l.StartsWith("material Icon")).Split('"')[1]);
+		Assert.Contains("mesh TotalScore \"10\" at (390, 300)", lines);
+
+		Play.saved("1Level", 1, "2Level", 1, "3Level", 3);
+		Play.run("tap 240 160");
+		Assert.Equal(1, PlayerPrefs.GetInt("ACHIEVEMENT_747412"));
+		Assert.Equal(0, PlayerPrefs.GetInt("ACHIEVEMENT_747422"));
+	}
 }

@@ -56,7 +56,7 @@ public static partial class Scenes
 			waypoint(points.transform, "12", -150, 60, true), waypoint(points.transform, "13", -60, 60, true),
 			waypoint(points.transform, "14", 40, 10, false) };
 		GameObject[] b = {
-			waypoint(points.transform, "20", -380, -120, false), waypoint(points.transform, "21", -200, -120, false),
+			waypoint(points.transform, "20", -395, -120, false), waypoint(points.transform, "21", -200, -120, false),
 			waypoint(points.transform, "22", -20, -90, false), waypoint(points.transform, "23", 60, -70, false) };
 		GameObject[] c = { waypoint(points.transform, "30", 120, -40, false), waypoint(points.transform, "31", 230, -40, false) };
 		GameObject wayA = way("WayNorth", a[0], a[1], a[2], a[3], a[4], c[0]);
@@ -172,7 +172,9 @@ public static partial class Scenes
 		ability<BattleStakeAbilityButton>(icons, "StakeIcon", 105, 1).stake = stake;
 		ability<ZeusLightningAbilityButton>(icons, "LightningIcon", 150, 2).lightning = lightning;
 		ability<FogOfWarAbilityButton>(icons, "FogIcon", 195, 2).fogOfWar = fog;
-		ability<JupiterTridentAbilityButton>(icons, "TridentIcon", 240, 3).stone = stone;
+		JupiterTridentAbilityButton trident = ability<JupiterTridentAbilityButton>(icons, "TridentIcon", 240, 3);
+		trident.stone = stone;
+		trident.stonesNum = 20;
 		controller.abilityIconsParent.SetActiveRecursively(false);
 
 		GameObject pause = Make.obj("PauseIcon", gui.transform, 0, 0, 0);

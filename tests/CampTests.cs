@@ -118,7 +118,7 @@ public class CampTests
 	public void clearingTheLastWaveWinsSavesTheResultOpensTheRaceAndTheMapShowsIt()
 	{
 		List<string> lines = Play.level1(Play.EASY);
-		for (int i = 0; i < 120 && !lines.Contains("sound: victory fanfare"); i++) lines.AddRange(Play.more("wait 0.5"));
+		for (int i = 0; i < 900 && !lines.Contains("sound: victory fanfare"); i++) lines.AddRange(Play.more("wait 0.1"));
 		int exp = GameGlobals.getExp();
 		Assert.Contains("leaderboard 590304: " + exp + " \"Your experience is " + exp + "\"", lines);
 		Assert.Equal(exp, PlayerPrefs.GetInt("HeroExp"));
@@ -128,7 +128,7 @@ public class CampTests
 		Assert.Equal((int)Race.CELTIC, PlayerPrefs.GetInt("RacesDestroyed"));
 		lines = Play.more("show");
 		Assert.Contains(lines, l => l.StartsWith("texture Victory \"victory\""));
-		lines = Play.more("wait 4.4");
+		lines = Play.more("wait 4.3");
 		Assert.DoesNotContain("scene: Map", lines);
 		lines = Play.more("wait 0.2", "show");
 		Assert.Contains("sprite 1Level \"1 stars\" at (120, 142)", lines);

@@ -38,7 +38,7 @@ public static class Play
 
 	public static int count(List<string> lines, string start) { return lines.Count(l => l.StartsWith(start)); }
 
-	/// <summary>Fresh saved state, with the given saved level results.</summary>
+	/// <summary>Fresh saved state, with the given saved level results, as a newly installed game has.</summary>
 	public static void saved(params object[] levelAndScore)
 	{
 		PlayerPrefs.DeleteAll();
@@ -49,6 +49,7 @@ public static class Play
 			PlayerPrefs.SetInt("LEVEL_PROGRESS_" + levelAndScore[i], (int)levelAndScore[i + 1]);
 		}
 		PlayerPrefs.SetString("LEVEL_PROGRESS_HASH", new LevelsInfoTools(levels).getMD5());
+		GameGlobals.resetState();
 	}
 
 	/// <summary>The lines of the last `show`.</summary>

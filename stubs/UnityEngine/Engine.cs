@@ -68,7 +68,7 @@ namespace UnityEngine
 			quit = false;
 			Application.loadedLevelName = "";
 			Time.reset();
-			Input.clear();
+			Input.reset();
 		}
 
 		public static void addScene(string name, Action builder)
@@ -365,7 +365,6 @@ namespace UnityEngine
 		public static void frame()
 		{
 			Time.advance(FRAME_TIME);
-			triggers();
 			List<Component> comps = new List<Component>();
 			foreach (GameObject go in activeObjects()) comps.AddRange(go.components);
 			foreach (Component c in comps)
@@ -375,6 +374,7 @@ namespace UnityEngine
 					IEnumerator routine = send(c, "Start") as IEnumerator;
 					if (null != routine) resume(new Coroutine { owner = c, routine = routine });
 				}
+			triggers();
 			foreach (Component c in comps) if (c.started && alive(c)) send(c, "Update");
 			runInvocations();
 			runCoroutines();

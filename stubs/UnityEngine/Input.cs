@@ -37,5 +37,13 @@ namespace UnityEngine
 			touches = new Touch[0];
 			keyUp = KeyCode.None;
 		}
+
+		internal static void reset()
+		{
+			clear();
+			deviceOrientation = DeviceOrientation.LandscapeLeft;
+			acceleration = Vector3.zero;
+			Screen.orientation = ScreenOrientation.LandscapeLeft;
+		}
 	}
 }

@@ -42,10 +42,8 @@ public static partial class Scenes
 		parallax.middle = middle.transform;
 		cam.gameObject.AddComponent<CameraOrientation>();
 
-		GameObject levelSheet = Make.obj(LEVEL_SHEET, null, 0, 0, 0);
-		levelSheet.AddComponent<LinkedSpriteManager>();
-		GameObject overSheet = Make.obj(OVER_SHEET, null, 0, 0, 0);
-		overSheet.AddComponent<LinkedSpriteManager>();
+		GameObject levelSheet = sheet(LEVEL_SHEET, "level sprites");
+		GameObject overSheet = sheet(OVER_SHEET, "characters' marks");
 		GameObject numbers = Make.obj("RomanNumbersSpriteManager", null, 0, 0, 0);
 		numbers.AddComponent<LinkedSpriteManager>();
 		numbers.AddComponent<RomanNumbersInfo>().spriteManagerObject = numbers;
@@ -80,15 +78,49 @@ public static partial class Scenes
 		flag("FarFlag", FlagType.FAR_BATTLE, 30, 50, a[3], a[4], c[0]);
 		camp(c);
 		gui();
+		ambience();
 		if (withHelp)
 		{
 			GameObject help = Make.obj("InteractiveHelp", null, 0, 0, 0);
 			GameObject[] slides = { Make.obj("HelpSlide1", help.transform, 0, 0, 0), Make.obj("HelpSlide2", help.transform, 0, 0, 0) };
 			Make.texture(slides[0], "help: build towers on flags", 90, 60, 300, 200);
 			Make.texture(slides[1], "help: tap loot to collect it", 90, 60, 300, 200);
-			foreach (GameObject s in slides) s.active = false;
+			foreach (GameObject s in slides)
+			{
+				s.AddComponent<InteractiveHelpScaler>();
+				s.active = false;
+			}
 			help.AddComponent<InteractiveHelp>().helpTextures = slides;
 		}
+	}
+
+	private static GameObject sheet(string name, string material)
+	{
+		GameObject s = Make.obj(name, null, 0, 0, 0);
+		Make.renderer(s, material);
+		s.AddComponent<LinkedSpriteManager>();
+		s.AddComponent<DayNightSpriteManagerRecolorer>();
+		return s;
+	}
+
+	private static void ambience()
+	{
+		GameObject clouds = Make.obj("Clouds", null, 0, 100, 30);
+		Make.renderer(clouds, "clouds");
+		clouds.AddComponent<MoveClouds>();
+		flame("ShortFlame", FlameType.FLAME_SHORT, -300, 140);
+		flame("LongFlame", FlameType.FLAME_LONG, 300, 120);
+		Make.obj("Ambience", null, 0, 0, 0).AddComponent<AudioClipPlayer>().audioClip = Make.clip("battle ambience");
+	}
+
+	private static void flame(string name, FlameType type, float x, float y)
+	{
+		BackFlame f = Make.obj(name, null, x, y, 5).AddComponent<BackFlame>();
+		f.flameType = type;
+		f.spriteTypeShortInfo = levelSprite("short flame", 0, 640, 32, 32, 10, 16);
+		f.spriteTypeMiddleInfo = levelSprite("flame", 32, 640, 32, 32, 12, 24);
+		f.spriteTypeLongInfo = levelSprite("long flame", 64, 640, 32, 32, 14, 32);
+		f.flameAnimation = anim(0, 1, 2);
 	}
 
 	private static WaveInfo wave(params object[] wayEnemyNumber)
@@ -140,7 +172,7 @@ public static partial class Scenes
 	private static GameObject guiText<T>(Transform parent, string name, float x, float y) where T : Component
 	{
 		GameObject g = Make.obj(name, parent, 0, 0, 0);
-		Make.text(g, "", x, y);
+		Make.scaledText(g, "", x, y);
 		g.AddComponent<T>();
 		return g;
 	}
@@ -157,7 +189,7 @@ public static partial class Scenes
 		guiText<UpdateWaveText>(gui.transform, "Wave", 300, 300);
 
 		controller.abilitiesIcon = Make.obj("AbilitiesIcon", gui.transform, 0, 0, 0);
-		Make.texture(controller.abilitiesIcon, "abilities", 10, 10, 40, 40);
+		Make.scaledTexture(controller.abilitiesIcon, "abilities", 10, 10, 40, 40);
 		controller.abilitiesIcon.AddComponent<AbilitiesMenu>();
 
 		controller.towerIconsParent = Make.obj("TowerIcons", gui.transform, 0, 0, 0);
@@ -178,7 +210,7 @@ public static partial class Scenes
 		controller.abilityIconsParent.SetActiveRecursively(false);
 
 		GameObject pause = Make.obj("PauseIcon", gui.transform, 0, 0, 0);
-		Make.texture(pause, "pause", 440, 280, 32, 32);
+		Make.scaledTexture(pause, "pause", 440, 280, 32, 32);
 		PauseIconController p = pause.AddComponent<PauseIconController>();
 		p.pauseTexture = pause.guiTexture.texture;
 		p.playTexture = new Texture2D("play");
@@ -186,9 +218,10 @@ public static partial class Scenes
 		Make.button<ResumeButton>(Make.obj("ResumeButton", p.MenuParent.transform, 0, 0, 0), "resume", 190, 190, 100, 40).pauseIcon = pause;
 		Make.button<ReplayButton>(Make.obj("ReplayButton", p.MenuParent.transform, 0, 0, 0), "replay", 190, 140, 100, 40);
 		Make.button<ExitButton>(Make.obj("ExitButton", p.MenuParent.transform, 0, 0, 0), "exit", 190, 90, 100, 40);
+		foreach (Transform b in p.MenuParent.transform) b.gameObject.AddComponent<GUITextureScaler>();
 		p.MenuParent.SetActiveRecursively(false);
 		GameObject speed = Make.obj("SpeedupIcon", gui.transform, 0, 0, 0);
-		Make.texture(speed, "speed up", 400, 280, 32, 32);
+		Make.scaledTexture(speed, "speed up", 400, 280, 32, 32);
 		SpeedupIconController s = speed.AddComponent<SpeedupIconController>();
 		s.speedupTexture = speed.guiTexture.texture;
 		s.normalTexture = new Texture2D("normal speed");
@@ -199,6 +232,8 @@ public static partial class Scenes
 		Make.texture(l.victoryObjects[0], "victory", 140, 110, 200, 100);
 		l.defeatObjects = new GameObject[] { Make.obj("Defeat", null, 0, 0, 0) };
 		Make.texture(l.defeatObjects[0], "defeat", 140, 110, 200, 100);
+		l.victoryObjects[0].AddComponent<GUITextureSimpleScaler>();
+		l.defeatObjects[0].AddComponent<GUITextureSimpleScaler>();
 		l.victoryObjects[0].active = false;
 		l.defeatObjects[0].active = false;
 		l.victorySound = Make.clip("victory fanfare");
@@ -209,25 +244,25 @@ public static partial class Scenes
 		GameObject tooltip = Make.obj("ShowHideTooltip", null, 0, 0, 0);
 		ShowHideGUITexture t = tooltip.AddComponent<ShowHideGUITexture>();
 		t.obj = Make.obj("UpgradeTooltip", null, 0, 0, 0);
-		Make.texture(t.obj, "raise the camp's level first", 140, 60, 200, 30);
+		Make.scaledTexture(t.obj, "raise the camp's level first", 140, 60, 200, 30);
 		t.obj.active = false;
 	}
 
 	private static void towerIcon(GameObject parent, string name, float x, Transform castle, Race race, int heroLevel)
 	{
 		GameObject i = Make.obj(name, parent.transform, 0, 0, 0);
-		Make.texture(i, name, x, 10, 40, 40);
+		Make.scaledTexture(i, name, x, 10, 40, 40);
 		CastleIconController c = i.AddComponent<CastleIconController>();
 		c.castle = castle;
 		c.raceShouldBeOpened = race;
 		c.heroLevelNeeded = heroLevel;
-		Make.text(Make.obj("Price", i.transform, 0, 0, 0), "", x + 8, 12);
+		Make.scaledText(Make.obj("Price", i.transform, 0, 0, 0), "", x + 8, 12);
 	}
 
 	private static T ability<T>(Transform parent, string name, float x, int level) where T : AbilityButtonBase
 	{
 		GameObject i = Make.obj(name, parent, 0, 0, 0);
-		Make.texture(i, name, x, 10, 40, 40);
+		Make.scaledTexture(i, name, x, 10, 40, 40);
 		T b = i.AddComponent<T>();
 		b.levelSieve = level;
 		b.recoveryPeriod = 30;

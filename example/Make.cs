@@ -45,6 +45,28 @@ public static class Make
 		return t;
 	}
 
+	/// <summary>The same texture at twice the size and more, as GUITextScaler picks from.</summary>
+	public static FontInfo[] fonts(string name)
+	{
+		int[] sizes = { 12, 18, 24, 36 };
+		FontInfo[] f = new FontInfo[sizes.Length];
+		for (int i = 0; i < sizes.Length; i++) f[i] = new FontInfo { font = new Font(name + " " + sizes[i]), material = new Material(name + " " + sizes[i]), size = sizes[i] };
+		return f;
+	}
+
+	/// <summary>A GUITexture that keeps the 480x320 layout on other screens.</summary>
+	public static GUITexture scaledTexture(GameObject go, string texture, float x, float y, float w, float h)
+	{
+		go.AddComponent<GUITextureScaler>();
+		return Make.texture(go, texture, x, y, w, h);
+	}
+
+	public static GUIText scaledText(GameObject go, string text, float x, float y)
+	{
+		go.AddComponent<GUITextScaler>().fonts = fonts("hud font");
+		return Make.text(go, text, x, y);
+	}
+
 	public static T button<T>(GameObject go, string image, float x, float y, float w, float h) where T : GUIButton
 	{
 		texture(go, image, x, y, w, h);

@@ -25,6 +25,10 @@ public static partial class Scenes
 		GameObject screen = Make.obj("TitleScreen", null, 0, 0, 0);
 		Make.renderer(screen, "title screen");
 		screen.AddComponent<MainGameScreen>();
+		GameObject tap = Make.obj("TapToStart", null, 0, 0, 0);
+		Make.texture(tap, "tap to start", 140, 40, 200, 30);
+		tap.AddComponent<GUITextureSimpleScaler>();
+		tap.AddComponent<FadeInOut>();
 		GameObject music = Make.obj(MUSIC, null, 0, 0, 0);
 		music.AddComponent<AudioSource>().clip = Make.clip("menu music");
 		music.AddComponent<LifeTimeManager>().destroyOnLoad = false;
@@ -39,10 +43,11 @@ public static partial class Scenes
 		{
 			GameObject b = Make.prefab(names[i], menu.transform, 0, 0, 0);
 			Make.button<DifficultyButton>(b, names[i].ToLower() + " button", 160, 190 - 50 * i, 160, 40).difficulty = (GameDifficulty)i;
+			b.AddComponent<GUITextureScaler>();
 		}
 		difficultyMenu = menu.transform;
 		GameObject closed = Make.prefab("NotOpenedMenu", null, 0, 0, 0);
-		Make.texture(closed, "level not opened yet", 140, 110, 200, 100);
+		Make.scaledTexture(closed, "level not opened yet", 140, 110, 200, 100);
 		notOpenedMenu = closed.transform;
 	}
 
@@ -118,6 +123,7 @@ public static partial class Scenes
 		level.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(40, 35);
 		GameObject rank = Make.obj("HeroTitle", null, 0, 0, 0);
 		Make.text(rank, "", 0, 0);
+		rank.AddComponent<GUITextSimpleScaler>().fonts = Make.fonts("title font");
 		rank.AddComponent<HeroTitleText>();
 		rank.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(65, 45);
 		GameObject progress = Make.obj("HeroProgress", null, 0, 0, 0);
@@ -126,6 +132,7 @@ public static partial class Scenes
 		progress.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(65, 10);
 		GameObject exp = Make.obj("HeroExp", null, 0, 0, 0);
 		Make.text(exp, "", 0, 0);
+		exp.AddComponent<GUITextSimpleScaler>().fonts = Make.fonts("title font");
 		exp.AddComponent<ExpText>();
 		exp.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(65, 30);
 	}

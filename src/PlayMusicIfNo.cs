@@ -5,6 +5,7 @@ public class PlayMusicIfNo : MonoBehaviour {
 	public string objectName;
 
  	float pauseTime;
+	bool playing;
 
 	/// <summary>
 	/// Plays only when no object with the given name exists, so a second music source is not
@@ -18,13 +19,14 @@ public class PlayMusicIfNo : MonoBehaviour {
 	
 	/// <summary>
 	/// Keeps the playback position across an app pause so music resumes where it stopped instead of
-	/// from the start.
+	/// from the start; music this object did not play stays silent.
 	/// </summary>
 	public virtual void OnApplicationPause(bool pause) {
     	if (pause) {
+			playing = audio.isPlaying;
 			pauseTime = audio.time;
 			audio.Stop();
-		} else {
+		} else if (playing) {
 			audio.time = pauseTime;
 			audio.Play();			
 		}

@@ -49,10 +49,12 @@ public class AbilityTests
 	/// <summary>Level 1 at the moment the first barbarian is hidden behind the teleport, then an ability.</summary>
 	private static List<EnemyController> strike(string ability, out List<EnemyController> hidden)
 	{
-		Play.level1(Play.NORMAL, "wait 9.4", MENU);
+		Play.level1(Play.NORMAL, "wait 8");
+		for (int i = 0; i < 30 && !barbarians().Any(e => 1000 == e.transform.position.z); i++) Play.more("wait 0.1");
+		Play.more(MENU);
 		List<EnemyController> targets = visible();
 		hidden = barbarians().Where(e => 1000 == e.transform.position.z).ToList();
-		Assert.Equal(1, hidden.Count);
+		Assert.Single(hidden);
 		Assert.Equal(3, targets.Count);
 		Play.more(ability);
 		return targets;

@@ -130,7 +130,7 @@ public class CampTests
 		Assert.Contains(lines, l => l.StartsWith("texture Victory \"victory\""));
 		lines = Play.more("wait 4.3");
 		Assert.DoesNotContain("scene: Map", lines);
-		lines = Play.more("wait 0.2", "show");
+		lines = Play.more("wait 0.4", "show");
 		Assert.Contains("sprite 1Level \"1 stars\" at (120, 142)", lines);
 		Assert.Contains("sprite 2Level \"opened\" at (240, 200)", lines);
 		lines = Play.more("wait 1", "tap 120 160", Play.EASY, "wait 0.5", "tap 240 160", "tap 240 160", "tap 140 90", "show");

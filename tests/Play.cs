@@ -16,7 +16,8 @@ public static class Play
 	{
 		lines = new List<string>();
 		Player.start(args, l => lines.Add(l));
-		return more(commands);
+		more(commands);
+		return new List<string>(lines);
 	}
 
 	/// <summary>Goes on with the running game: what it printed for these commands.</summary>

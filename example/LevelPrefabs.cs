@@ -168,11 +168,7 @@ public static partial class Scenes
 		AchievementsIntParameter ach, Transform sell, Transform upgrade)
 	{
 		GameObject t = Make.prefab(name, null, 0, 0, 0);
-		SphereCollider range = t.AddComponent<SphereCollider>();
-		range.radius = 90;
-		range.isTrigger = true;
-		t.AddComponent<ObjectsInTriggerTracker>();
-		CastleController c = t.AddComponent<CastleController>();
+		CastleController c = castle<CastleController>(t, 90);
 		c.price = price;
 		c.unit = unit;
 		c.unitsNumber = units;
@@ -187,14 +183,32 @@ public static partial class Scenes
 		c.sellIcon = sell;
 		c.upgradeIcon = upgrade;
 		c.specialOnBuildAch = ach;
-		c.spriteInfo = levelSprite(name, px, 64, 64, 64, 40, 50);
-		c.upgradeSI = levelSprite("veteran " + name, px, 128, 64, 64, 40, 50);
-		c.flagSpriteInfo = levelSprite("tower flag", 192, 64, 16, 32, 8, 16);
-		c.flagSpriteInfoUp = levelSprite("veteran tower flag", 208, 64, 16, 32, 8, 16);
-		c.flagAnimation = anim(0, 1);
-		c.visCircle = levelSprite("range circle", 256, 0, 128, 128, 180, 180);
+		look(c, name, "veteran " + name, "tower flag", px, 64, px, 128, 64, 40);
 		Make.prefab("LevelFlag", t.transform, 0, 30, -1).AddComponent<LevelFlagController>();
 		Make.box(Make.prefab("TapArea", t.transform, 0, 0, 0), 40, 50, 10);
 		return t.transform;
 	}
+
+	/// <summary>A castle with its range: a trigger that keeps the enemies inside.</summary>
+	private static T castle<T>(GameObject go, float range) where T : CastleBase
+	{
+		SphereCollider trigger = go.AddComponent<SphereCollider>();
+		trigger.radius = range;
+		trigger.isTrigger = true;
+		go.AddComponent<ObjectsInTriggerTracker>();
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>A castle's sprites, plain at pixel (px, py) and upgraded at (upx, upy), with its flags on the row of py.</summary>
+	private static void look(CastleBase c, string name, string upgraded, string flag, float px, float py, float upx, float upy, float size, float width)
+	{
+		c.spriteInfo = levelSprite(name, px, py, size, size, width, 50);
+		c.upgradeSI = levelSprite(upgraded, upx, upy, size, size, width, 50);
+		c.flagSpriteInfo = levelSprite(flag, 192, py, 16, 32, 8, 16);
+		c.flagSpriteInfoUp = levelSprite(upgraded.Split(' ')[0] + " " + flag, 208, py, 16, 32, 8, 16);
+		c.flagAnimation = anim(0, 1);
+		c.visCircle = levelSprite("range circle", 256, 0, 128, 128, 2 * range(c), 2 * range(c));
+	}
+
+	private static float range(CastleBase c) { return ((SphereCollider)c.GetComponent(typeof(SphereCollider))).radius; }
 }

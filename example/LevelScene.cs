@@ -148,23 +148,14 @@ public static partial class Scenes
 	private static void camp(GameObject[] waypoints)
 	{
 		GameObject camp = Make.obj("Camp", null, 170, -20, 0);
-		SphereCollider range = camp.AddComponent<SphereCollider>();
-		range.radius = 80;
-		range.isTrigger = true;
-		camp.AddComponent<ObjectsInTriggerTracker>();
-		CampController c = camp.AddComponent<CampController>();
+		CampController c = castle<CampController>(camp, 80);
 		c.unit = hero;
 		c.aquiliferUnit = aquilifer;
 		c.waypoints = waypoints;
 		c.upgradeIcon = campUpgradeIcon;
 		c.unitsRespawnTime = 10;
 		c.touchSound = Make.clip("camp touched");
-		c.spriteInfo = levelSprite("camp", 0, 192, 96, 96, 60, 50);
-		c.upgradeSI = levelSprite("fortified camp", 96, 192, 96, 96, 60, 50);
-		c.flagSpriteInfo = levelSprite("camp flag", 192, 192, 16, 32, 8, 16);
-		c.flagSpriteInfoUp = levelSprite("fortified camp flag", 208, 192, 16, 32, 8, 16);
-		c.flagAnimation = anim(0, 1);
-		c.visCircle = levelSprite("range circle", 256, 0, 128, 128, 140, 140);
+		look(c, "camp", "fortified camp", "camp flag", 0, 192, 96, 192, 96, 60);
 		Make.obj("LevelFlag", camp.transform, 170, 20, -1).AddComponent<LevelFlagController>();
 		Make.box(Make.obj("TapArea", camp.transform, 170, -20, 0), 60, 50, 10);
 	}

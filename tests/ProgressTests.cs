@@ -30,6 +30,6 @@ public class ProgressTests
 	{
 		new LevelsSerializer().saveLevelsInfo(GameDifficulty.EASY, LevelState.COMPLETED);
 		PlayerPrefs.SetInt("LEVEL_PROGRESS_1Level", 6);
-		Assert.Equal(0, new LevelsSerializer().loadLevelsInfo().Count);
+		Assert.Empty(new LevelsSerializer().loadLevelsInfo());
 	}
 }

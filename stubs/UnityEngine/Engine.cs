@@ -266,7 +266,7 @@ namespace UnityEngine
 				for (int i = 0; i < from.Length; i++) to.SetValue(copyValue(from.GetValue(i), clones), i);
 				return to;
 			}
-			if (t.IsValueType || !t.IsSerializable || value is string) return value;
+			if (t.IsValueType || !t.IsDefined(typeof(SerializableAttribute), false) || value is string) return value;
 			copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
 			copyPublicFields(value, copy, clones);
 			return copy;

@@ -80,13 +80,6 @@ namespace UnityEngine
 		/// <summary>An object outside the scene: never awake, updated, found or destroyed by a load.</summary>
 		public static GameObject prefab(string name) { return new GameObject(name, true); }
 
-		public static GameObject prefab(string name, Transform parent)
-		{
-			GameObject go = prefab(name);
-			go.transform.parent = parent;
-			return go;
-		}
-
 		internal static List<GameObject> activeObjects()
 		{
 			List<GameObject> found = new List<GameObject>();
@@ -186,7 +179,7 @@ namespace UnityEngine
 
 		internal static void cancelInvoke(MonoBehaviour target, string method)
 		{
-			invocations.RemoveAll(i => i.target == (object)target && (null == method || i.method == method));
+			invocations.RemoveAll(i => i.target == (object)target && i.method == method);
 		}
 
 		internal static void destroyLater(Object obj, float when)

@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public const float PI = (float)Math.PI;
 		public const float Rad2Deg = 180f / PI;
-		public const float Deg2Rad = PI / 180f;
 
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }

@@ -12,7 +12,5 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invoke(this, methodName, time, repeatRate); }
 
 		public void CancelInvoke(string methodName) { Engine.cancelInvoke(this, methodName); }
-
-		public void CancelInvoke() { Engine.cancelInvoke(this, null); }
 	}
 }

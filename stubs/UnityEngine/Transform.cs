@@ -42,10 +42,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-
-		public Transform GetChild(int index) { return children[index]; }
-
 		public Transform Find(string name)
 		{
 			foreach (Transform child in children)

@@ -37,6 +37,7 @@ public static partial class Scenes
 		Make.box(rangedEnemy.gameObject, 16, 24, 10);
 		pathShower = enemy("PathShower", levelSprite("path shower", 64, 400, 16, 16, 8, 8), EnemyMoveSpeed.MOVE_FAST, 0, 1, 0, 0, null);
 		pathShower.gameObject.AddComponent<EnemyPathShower>();
+		pathShower.gameObject.tag = "Untagged";
 		((EnemyController)pathShower.GetComponent(typeof(EnemyController))).campDamage = 0;
 		goldLoot = loot<GoldLoot>("GoldLoot", levelSprite("gold loot", 0, 500, 16, 16, 12, 12));
 		((GoldLoot)goldLoot.GetComponent(typeof(GoldLoot))).price = 20;
@@ -101,7 +102,7 @@ public static partial class Scenes
 	private static Transform enemy(string name, SpriteInfo sprite, EnemyMoveSpeed speed, float damage, float health, float gold, float exp, Transform bullet)
 	{
 		GameObject e = Make.prefab(name, null, 0, 0, 0);
-		e.tag = null == bullet && 0 == gold ? "Untagged" : "E";
+		e.tag = "E";
 		EnemyController c = e.AddComponent<EnemyController>();
 		c.movementSpeed = speed;
 		c.attackSpeed = EnemyAttackSpeed.ATTACK_MEDIUM;

@@ -428,7 +428,7 @@ namespace UnityEngine
 		private static void runCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
-				if (c.frame != Time.frameCount && alive((Component)c.owner)) resume(c);
+				if (c.frame != Time.frameCount && alive(c.owner)) resume(c);
 		}
 	}
 }

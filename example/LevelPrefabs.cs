@@ -35,7 +35,7 @@ public static partial class Scenes
 		rangedEnemy = enemy("Slinger", levelSprite("slinger", 32, 400, 32, 32, 20, 26), EnemyMoveSpeed.MOVE_SLOW, 4, 40, 15, 60, enemyBullet);
 		Make.box(meleeEnemy.gameObject, 16, 24, 10);
 		Make.box(rangedEnemy.gameObject, 16, 24, 10);
-		pathShower = enemy("PathShower", levelSprite("path shower", 64, 400, 16, 16, 8, 8), EnemyMoveSpeed.MOVE_FAST, 0, 1, 0, 0, null);
+		pathShower = enemy("PathShower", levelSprite("path shower", 64, 400, 16, 16, 8, 8), EnemyMoveSpeed.MOVE_EXTRA_FAST, 0, 1, 0, 0, null);
 		pathShower.gameObject.AddComponent<EnemyPathShower>();
 		pathShower.gameObject.tag = "Untagged";
 		((EnemyController)pathShower.GetComponent(typeof(EnemyController))).campDamage = 0;

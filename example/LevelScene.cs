@@ -1,4 +1,5 @@
 // The level scene: "1Level", "2Level" and "3Level" share its layout; "1Level" holds the interactive help.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -6,9 +7,9 @@ public static partial class Scenes
 	private static void registerLevels()
 	{
 		buildLevelPrefabs();
-		Engine.addScene("1Level", () => level(true));
-		Engine.addScene("2Level", () => level(false));
-		Engine.addScene("3Level", () => level(false));
+		Engine.addScene("1Level", () => level(true, Race.CELTIC, AchievementsIntParameter.CELTIC_LEVELS_COMPLETED, 1));
+		Engine.addScene("2Level", () => level(false, Race.SASSANID, AchievementsIntParameter.SASSANID_LEVELS_COMPLETED, 1));
+		Engine.addScene("3Level", () => level(false, Race.CARTHAGINIAN, AchievementsIntParameter.CARTHAGINIAN_LEVELS_COMPLETED, 5));
 	}
 
 	private static GameObject waypoint(Transform parent, string name, float x, float y, bool teleport)
@@ -25,7 +26,8 @@ public static partial class Scenes
 		return w;
 	}
 
-	private static void level(bool withHelp)
+	/// <summary>A level of its map node's race, with its waves played the given number of rounds, each larger.</summary>
+	private static void level(bool withHelp, Race race, AchievementsIntParameter completed, int rounds)
 	{
 		Camera cam = Make.camera("Main Camera");
 		Make.obj("LevelBounds", null, 0, 0, 0).AddComponent<LevelBounds>().bounds = new Rect(-400, -300, 800, 600);
@@ -67,9 +69,9 @@ public static partial class Scenes
 		EnemiesManager enemies = controllers.AddComponent<EnemiesManager>();
 		enemies.pathShower = pathShower;
 		enemies.loot = new Transform[] { goldLoot, expLoot };
-		enemies.wavesEasy = new WaveInfo[] { wave(wayA, meleeEnemy, 2), wave(wayB, rangedEnemy, 2) };
-		enemies.waves = new WaveInfo[] { wave(wayA, meleeEnemy, 4), wave(wayB, rangedEnemy, 4), wave(wayA, meleeEnemy, 6, wayB, rangedEnemy, 4) };
-		enemies.wavesHard = new WaveInfo[] { wave(wayA, meleeEnemy, 6), wave(wayB, rangedEnemy, 6), wave(wayA, meleeEnemy, 8, wayB, rangedEnemy, 6) };
+		enemies.wavesEasy = waves(rounds, r => new WaveInfo[] { wave(wayA, meleeEnemy, 2 * r), wave(wayB, rangedEnemy, 2 * r) });
+		enemies.waves = waves(rounds, r => new WaveInfo[] { wave(wayA, meleeEnemy, 4 * r), wave(wayB, rangedEnemy, 4 * r), wave(wayA, meleeEnemy, 6 * r, wayB, rangedEnemy, 4 * r) });
+		enemies.wavesHard = waves(rounds, r => new WaveInfo[] { wave(wayA, meleeEnemy, 6 * r), wave(wayB, rangedEnemy, 6 * r), wave(wayA, meleeEnemy, 8 * r, wayB, rangedEnemy, 6 * r) });
 		controllers.AddComponent<AchievementsParamCounter>();
 		controllers.AddComponent<SpriteManagersController>().spriteManagers = new GameObject[] { levelSheet, overSheet };
 
@@ -77,7 +79,7 @@ public static partial class Scenes
 		flag("MiddleFlag", FlagType.MIDDLE_BATTLE, -100, -70, b[1], b[2], b[3]);
 		flag("FarFlag", FlagType.FAR_BATTLE, 30, 50, a[3], a[4], c[0]);
 		camp(c);
-		gui();
+		gui(race, completed);
 		ambience();
 		if (withHelp)
 		{
@@ -121,6 +123,13 @@ public static partial class Scenes
 		f.spriteTypeMiddleInfo = levelSprite("flame", 32, 640, 32, 32, 12, 24);
 		f.spriteTypeLongInfo = levelSprite("long flame", 64, 640, 32, 32, 14, 32);
 		f.flameAnimation = anim(0, 1, 2);
+	}
+
+	private static WaveInfo[] waves(int rounds, System.Func<int, WaveInfo[]> round)
+	{
+		List<WaveInfo> w = new List<WaveInfo>();
+		for (int r = 1; r <= rounds; r++) w.AddRange(round(r));
+		return w.ToArray();
 	}
 
 	private static WaveInfo wave(params object[] wayEnemyNumber)
@@ -168,7 +177,7 @@ public static partial class Scenes
 		return g;
 	}
 
-	private static void gui()
+	private static void gui(Race race, AchievementsIntParameter completed)
 	{
 		GameObject gui = Make.obj("GUI", null, 0, 0, 0);
 		GUIController controller = gui.AddComponent<GUIController>();
@@ -229,8 +238,8 @@ public static partial class Scenes
 		l.defeatObjects[0].active = false;
 		l.victorySound = Make.clip("victory fanfare");
 		l.defeatSound = Make.clip("defeat horn");
-		l.raceToOpen = Race.CELTIC;
-		l.onVictoryAchievements = new AchievementsIntParameter[] { AchievementsIntParameter.CELTIC_LEVELS_COMPLETED };
+		l.raceToOpen = race;
+		l.onVictoryAchievements = new AchievementsIntParameter[] { completed };
 
 		GameObject tooltip = Make.obj("ShowHideTooltip", null, 0, 0, 0);
 		ShowHideGUITexture t = tooltip.AddComponent<ShowHideGUITexture>();
@@ -241,13 +250,14 @@ public static partial class Scenes
 
 	private static void towerIcon(GameObject parent, string name, float x, Transform castle, Race race, int heroLevel)
 	{
-		GameObject i = Make.obj(name, parent.transform, 0, 0, 0);
-		Make.scaledTexture(i, name, x, 10, 40, 40);
+		// Placed by its transform, so its price, placed alike, keeps to it on any screen.
+		GameObject i = Make.obj(name, parent.transform, x / 480, 0, 0);
+		Make.scaledTexture(i, name, 0, 10, 40, 40);
 		CastleIconController c = i.AddComponent<CastleIconController>();
 		c.castle = castle;
 		c.raceShouldBeOpened = race;
 		c.heroLevelNeeded = heroLevel;
-		Make.scaledText(Make.obj("Price", i.transform, 0, 0, 0), "", x + 8, 12);
+		Make.scaledText(Make.obj("Price", i.transform, x / 480, 0, 0), "", 8, 12);
 	}
 
 	private static T ability<T>(Transform parent, string name, float x, int level) where T : AbilityButtonBase

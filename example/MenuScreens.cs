@@ -42,7 +42,10 @@ public static partial class Scenes
 			achievement(663832, "Builder", 25, "Build ten towers on the flags of any level"),
 			achievement(663842, "Hunter", 30, "Kill ten enemies"),
 			achievement(692502, "Veteran", 40, "Raise the hero to level two"),
-			achievement(663872, "Collector", 15, "Collect ten loots")
+			achievement(663872, "Collector", 15, "Collect ten loots"),
+			achievement(747382, "Celts subdued", 20, "Win a Celtic level"),
+			achievement(747392, "Sassanids subdued", 20, "Win a Sassanid level"),
+			achievement(747372, "Carthaginians subdued", 20, "Win a Carthaginian level")
 		};
 		Make.obj("TotalScore", list.transform, 150, 140, 0).AddComponent<TextMesh>();
 	}

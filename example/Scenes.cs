@@ -115,10 +115,12 @@ public static partial class Scenes
 		back.AddComponent<HeroBackPosition>();
 		GameObject icon = Make.obj("HeroIcon", null, 0, 0, 0);
 		Make.texture(icon, "hero", 0, 0, 50, 50);
+		icon.AddComponent<GUITextureSimpleScaler>();
 		icon.AddComponent<HeroIcon>().heroIcons = Make.textures("hero", 9);
 		icon.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(5, 5);
 		GameObject level = Make.obj("HeroLevel", null, 0, 0, 0);
 		Make.texture(level, "hero level", 0, 0, 20, 20);
+		level.AddComponent<GUITextureSimpleScaler>();
 		level.AddComponent<HeroLevel>().levelIcons = Make.textures("level", 9);
 		level.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(40, 35);
 		GameObject rank = Make.obj("HeroTitle", null, 0, 0, 0);
@@ -128,6 +130,7 @@ public static partial class Scenes
 		rank.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(65, 45);
 		GameObject progress = Make.obj("HeroProgress", null, 0, 0, 0);
 		Make.texture(progress, "progress bar", 0, 0, 98, 8);
+		progress.AddComponent<GUITextureSimpleScaler>();
 		progress.AddComponent<HeroProgress>();
 		progress.AddComponent<HeroMenuRelativePosition>().relativeOffset = new Vector2(65, 10);
 		GameObject exp = Make.obj("HeroExp", null, 0, 0, 0);

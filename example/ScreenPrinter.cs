@@ -28,11 +28,15 @@ public static class ScreenPrinter
 					Engine.write("texture " + go.name + " \"" + (t.texture ? t.texture.name : "") + "\" " + t.screenRect + " " + t.color);
 				}
 				else if (c is GUIText)
-					Engine.write("text " + go.name + " \"" + ((GUIText)c).text + "\" at " + at(((GUIText)c).screenPosition));
+				{
+					GUIText t = (GUIText)c;
+					Engine.write("text " + go.name + " \"" + t.text + "\" at " + at(t.screenPosition) + (t.font ? " font \"" + t.font.name + "\"" : ""));
+				}
 				else if (c is TextMesh && cam)
 					Engine.write("mesh " + go.name + " \"" + ((TextMesh)c).text + "\" at " + at(cam.WorldToScreenPoint(go.transform.position)));
-				else if (c is Renderer && null != ((Renderer)c).material)
-					Engine.write("material " + go.name + " \"" + ((Renderer)c).material.name + "\"");
+				else if (c is Renderer && null != ((Renderer)c).material && cam)
+					Engine.write("material " + go.name + " \"" + ((Renderer)c).material.name + "\" at " + at(cam.WorldToScreenPoint(go.transform.position))
+						+ looks(((Renderer)c).material));
 				else if (c is LinkedSpriteManager && cam)
 				{
 					foreach (Sprite s in ((LinkedSpriteManager)c).sprites)
@@ -48,6 +52,15 @@ public static class ScreenPrinter
 			}
 		}
 		foreach (string label in Engine.labels) Engine.write("label " + label);
+	}
+
+	/// <summary>A material's texture offset, when it is moved, and the colours set on it by property.</summary>
+	private static string looks(Material m)
+	{
+		string s = Vector2.zero == m.mainTextureOffset ? "" : " offset (" + m.mainTextureOffset.x.ToString("0.###", CultureInfo.InvariantCulture)
+			+ ", " + m.mainTextureOffset.y.ToString("0.###", CultureInfo.InvariantCulture) + ")";
+		foreach (KeyValuePair<string, Color> color in m.colors) s += " " + color.Key + " " + color.Value;
+		return s;
 	}
 
 	private static string region(GameObject manager, Sprite s)

@@ -16,13 +16,11 @@ public class AmbienceTests
 		Assert.Contains("texture TapToStart \"tap to start\" (x:140, y:40, width:400, height:60) RGBA(0.5, 0.5, 0.5, 0.05)", lines);
 		Assert.Contains("texture HelpIcon \"help icon\" (x:10, y:10, width:80, height:80) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 		Assert.Contains("texture HeroBack \"hero panel\" (x:10, y:513, width:400, height:120) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
-		Assert.Contains("text HeroTitle \"Tesserarii\" at (140, 603)", lines);
-		Assert.Equal("title font 24", GameObject.Find("HeroTitle").guiText.font.name);
+		Assert.Contains("text HeroTitle \"Tesserarii\" at (140, 603) font \"title font 24\"", lines);
 		lines = Play.more("wait 1", "tap 240 320", "tap 480 320", "wait 0.5", "show", "tap 480 320", "tap 480 320", "tap 280 180", "wait 0.1", "show");
 		Assert.Contains("texture HelpSlide1 \"help: build towers on flags\" (x:180, y:120, width:600, height:400) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 		Assert.Contains("texture PauseIcon \"pause\" (x:880, y:560, width:64, height:64) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
-		Assert.Contains("text Gold \"500\" at (20, 600)", lines);
-		Assert.Equal("hud font 24", GameObject.Find("Gold").guiText.font.name);
+		Assert.Contains("text Gold \"500\" at (20, 600) font \"hud font 24\"", lines);
 		Assert.Contains("texture MeleeTowerIcon \"MeleeTowerIcon\" (x:300, y:20, width:80, height:80) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 		Assert.Equal(480, 2 * Camera.main.orthographicSize * Camera.main.pixelWidth / Camera.main.pixelHeight, 3);
 

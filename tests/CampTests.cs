@@ -33,8 +33,8 @@ public class CampTests
 		gold = GameGlobals.getGold();
 		lines = Play.more("tap 378 140", "wait 0.3", "show");
 		Assert.Equal(gold - 450, GameGlobals.getGold());
-		Assert.Contains("text Lives \"15\" at (90, 300)", lines);
-		Assert.Contains("text Experience \"650\" at (170, 300)", lines);
+		Assert.Contains("text Lives \"15\" at (90, 300) font \"hud font 12\"", lines);
+		Assert.Contains("text Experience \"650\" at (170, 300) font \"hud font 12\"", lines);
 		Assert.Contains("sprite LevelFlag \"II\" at (410, 180)", lines);
 		Assert.Equal(2, GameGlobals.getCampLevel());
 

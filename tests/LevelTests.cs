@@ -17,7 +17,7 @@ public class LevelTests
 	{
 		List<string> lines = Play.level1(Play.NORMAL, "show", "wait 3.5", "show");
 		List<string> hud = lines.FindAll(l => l.StartsWith("text "));
-		Assert.Equal(new[] { "text Gold \"500\" at (10, 300)", "text Lives \"10\" at (90, 300)", "text Experience \"0\" at (170, 300)", "text Wave \"Wave 1/3\" at (300, 300)" }, hud.Take(4));
+		Assert.Equal(new[] { "text Gold \"500\" at (10, 300) font \"hud font 12\"", "text Lives \"10\" at (90, 300) font \"hud font 12\"", "text Experience \"0\" at (170, 300) font \"hud font 12\"", "text Wave \"Wave 1/3\" at (300, 300) font \"hud font 12\"" }, hud.Take(4));
 		Assert.Equal(5, Play.count(Play.screen(lines), "sprite PathShower(Clone)"));
 		Assert.Equal(0, Play.count(Play.screen(lines), "sprite Barbarian(Clone)"));
 
@@ -29,9 +29,9 @@ public class LevelTests
 		Assert.Equal(new Vector2(-60, 73), (Vector2)hidden.transform.position);
 		Assert.Equal(3, Play.count(lines, "sprite Barbarian(Clone)"));
 		lines = Play.more("wait 18", "show");
-		Assert.Contains("text Wave \"Wave 2/3\" at (300, 300)", lines);
+		Assert.Contains("text Wave \"Wave 2/3\" at (300, 300) font \"hud font 12\"", lines);
 		lines = Play.more("wait 27", "show");
-		Assert.Contains("text Wave \"Wave 3/3\" at (300, 300)", lines);
+		Assert.Contains("text Wave \"Wave 3/3\" at (300, 300) font \"hud font 12\"", lines);
 	}
 
 	[Fact]
@@ -44,7 +44,7 @@ public class LevelTests
 		Assert.True(UIGlobals.blockUI);
 		lines = Play.more("show");
 		Assert.Contains(Play.screen(lines), l => l.StartsWith("texture Defeat \"defeat\""));
-		Assert.Contains("text Lives \"0\" at (90, 300)", lines);
+		Assert.Contains("text Lives \"0\" at (90, 300) font \"hud font 12\"", lines);
 		lines = Play.more("wait 3.9");
 		Assert.DoesNotContain("scene: Map", lines);
 		lines = Play.more("wait 0.5");
@@ -68,7 +68,7 @@ public class LevelTests
 
 		lines = Play.more("key escape", "tap 240 160", "wait 0.2", "show");
 		Assert.Equal(new[] { "scene: Blank", "scene: 1Level" }, lines.FindAll(l => l.StartsWith("scene: ")));
-		Assert.Contains("text Gold \"500\" at (10, 300)", lines);
+		Assert.Contains("text Gold \"500\" at (10, 300) font \"hud font 12\"", lines);
 		Assert.Equal(0, GameGlobals.getExp());
 		lines = Play.more("tap 240 160", "tap 240 160", "key escape", "tap 240 110", "wait 0.1");
 		Assert.Equal("scene: Map", lines.Find(l => l.StartsWith("scene: ")));

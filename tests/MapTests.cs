@@ -35,7 +35,7 @@ public class MapTests
 		Assert.Equal("Map", Application.loadedLevelName);
 		lines = Play.run("tap 240 160", "wait 1", "tap 120 160", "tap 240 160", "show", "wait 1");
 		Assert.Contains("sound: 1_selected_choice_invisible_mixdown from 0", lines);
-		Assert.Contains("material CampaignScreen \"celtic campaign\"", Play.screen(lines));
+		Assert.Contains("material CampaignScreen \"celtic campaign\" at (240, 160)", Play.screen(lines));
 		Assert.Equal("scene: 1Level", lines.FindLast(l => l.StartsWith("scene: ")));
 		Assert.Equal(GameDifficulty.NORMAL, GameGlobals.getDifficulty());
 		Assert.Equal(Race.CELTIC, GameGlobals.getLevelRace());
@@ -67,8 +67,8 @@ public class MapTests
 		List<string> lines = Play.run("tap 240 160", "show");
 		Assert.Contains("texture HeroIcon \"hero 3\" (x:10, y:261.5, width:50, height:50) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 		Assert.Contains("texture HeroLevel \"level 3\" (x:45, y:291.5, width:20, height:20) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
-		Assert.Contains("text HeroTitle \"Optiones\" at (70, 301.5)", lines);
-		Assert.Contains("text HeroExp \"20000\" at (70, 286.5)", lines);
+		Assert.Contains("text HeroTitle \"Optiones\" at (70, 301.5) font \"title font 12\"", lines);
+		Assert.Contains("text HeroExp \"20000\" at (70, 286.5) font \"title font 12\"", lines);
 		Assert.Contains("texture HeroProgress \"progress bar\" (x:70, y:266.5, width:33.2, height:8) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 	}
 }

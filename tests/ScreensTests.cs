@@ -19,13 +19,13 @@ public class ScreensTests
 		Assert.Contains("mesh Description \"Build ten towers on the flags\" at (129.5, 55)", s);
 		Assert.Contains("mesh DescriptionSecond \"of any level\" at (129.5, 40)", s);
 		Assert.Contains("mesh Score \"25\" at (389.5, 75)", s);
-		Assert.Equal(new[] { "silver medal", "bronze medal", "closed achievement", "golden medal", "closed achievement" },
+		Assert.Equal(new[] { "silver medal", "bronze medal", "closed achievement", "golden medal", "closed achievement", "closed achievement", "closed achievement", "closed achievement" },
 			s.FindAll(l => l.StartsWith("material Icon")).ConvertAll(l => l.Split('"')[1]));
 
 		lines = Play.run("tap 240 160", "wait 1", "tap 410 25", "wait 0.1", "drag 240 100 240 200", "show", "drag 240 100 240 300", "drag 240 100 240 300", "show",
 			"drag 240 300 240 0", "drag 240 300 240 0", "show", "key escape");
 		List<string> titles = lines.FindAll(l => l.StartsWith("mesh Title \"First blood\""));
-		Assert.Equal(new[] { "mesh Title \"First blood\" at (129.5, 285)", "mesh Title \"First blood\" at (129.5, 520)", "mesh Title \"First blood\" at (129.5, 185)" }, titles);
+		Assert.Equal(new[] { "mesh Title \"First blood\" at (129.5, 285)", "mesh Title \"First blood\" at (129.5, 685)", "mesh Title \"First blood\" at (129.5, 185)" }, titles);
 		Assert.Equal("scene: Map", lines.FindLast(l => l.StartsWith("scene: ")));
 	}
 
@@ -58,7 +58,7 @@ public class ScreensTests
 			"material HandbookSlides \"towers 3\"", "texture HandbookArrowLeft",
 			"material HandbookSlides \"handbook main\"", "texture ReturnButton",
 			"material HandbookSlides \"hero\"",
-			"material HandbookSlides \"handbook main\"", "texture ReturnButton" }, shows.ConvertAll(l => l.StartsWith("texture") ? l.Substring(0, l.IndexOf(" \"")) : l));
+			"material HandbookSlides \"handbook main\"", "texture ReturnButton" }, shows.ConvertAll(l => l.Substring(0, l.IndexOf(l.StartsWith("texture") ? " \"" : " at "))));
 		Assert.Equal("scene: Map", lines.FindLast(l => l.StartsWith("scene: ")));
 	}
 }

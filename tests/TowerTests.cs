@@ -28,7 +28,7 @@ public class TowerTests
 		Assert.DoesNotContain(s, l => l.StartsWith("texture MixedTowerIcon") || l.StartsWith("texture AbilitiesIcon"));
 
 		lines = Play.more(MELEE, "wait 0.1", "show");
-		Assert.Contains("text Gold \"420\" at (10, 300)", lines);
+		Assert.Contains("text Gold \"420\" at (10, 300) font \"hud font 12\"", lines);
 		Assert.Contains(lines, l => l.StartsWith("texture MeleeTowerIcon"));
 		lines = Play.more("wait 0.2", "show");
 		Assert.Contains("sprite MeleeTower(Clone) \"MeleeTower\" at (140, 105)", lines);
@@ -58,7 +58,7 @@ public class TowerTests
 		Assert.Contains("texture MixedTowerIcon \"MixedTowerIcon\" (x:250, y:10, width:40, height:40) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 		Assert.Contains("text Price \"120\" at (258, 12)", lines);
 		lines = Play.more("tap 300 260", "tap 410 140", "tap 378 140", "wait 0.3", MIDDLE_FLAG, "show");
-		Assert.Contains("text Gold \"50\" at (10, 300)", lines);
+		Assert.Contains("text Gold \"50\" at (10, 300) font \"hud font 12\"", lines);
 		Assert.Contains("texture MeleeTowerIcon \"MeleeTowerIcon\" (x:150, y:10, width:40, height:40) RGBA(0.2, 0.2, 0.2, 0.5)", lines);
 		Assert.Contains("texture MixedTowerIcon \"MixedTowerIcon\" (x:250, y:10, width:40, height:40) RGBA(0.2, 0.2, 0.2, 0.5)", lines);
 		lines = Play.more(MELEE, "wait 0.3");

@@ -64,7 +64,7 @@ public class AquiliferUnit : UnitController {
 		int ind = findAquiliferWaypointIndex();
 		if (-1 == ind) print("Invalid waypoint index.");
 		
-		if (rawWP.Length > ind + 1) homeE = new Edge(rawWP[ind], rawWP[ind + 1]);
+		if (-1 != ind && rawWP.Length > ind + 1) homeE = new Edge(rawWP[ind], rawWP[ind + 1]);
 		
 		myE = homeE;
 	}

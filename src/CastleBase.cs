@@ -107,9 +107,7 @@ public class CastleBase : MonoBehaviour
 	
 	protected virtual Transform showIcon(Transform icon, Vector2 pos, Vector2 offsetMul)
 	{
-		// The icon is created, but this overload returns null, so callers cannot destroy it.
-		showIcon(icon, pos, offsetMul, 0);
-		return null;
+		return showIcon(icon, pos, offsetMul, 0);
 	}
 	
 	protected virtual Transform showIcon(Transform icon, Vector2 pos, Vector2 offsetMul, int price)

@@ -50,7 +50,7 @@ public class CastleIconController : GUITouchable
 	
 	public override void onTouch(Vector3 mouse) {
 		// guiTouch blocks a second purchase while a castle is still being built.
-		if(!UIGlobals.guiTouch && GameGlobals.canBuy(castleController.price))
+		if(!UIGlobals.guiTouch && GameGlobals.canBuy(castleController.price) && checkLevel())
 			instantiateCastle(Camera.main.ScreenToWorldPoint(new Vector3(mouse.x, mouse.y, 0)));
 		guiController.setIconTouched();	
 	}

@@ -76,7 +76,7 @@ public class HeroParams {
 		new HeroCoeffs(3, 105, 60),
 		new HeroCoeffs(4, 110, 75),
 		new HeroCoeffs(4, 120, 80),
-		new HeroCoeffs(5, 125, 95),
+		new HeroCoeffs(5, 125, 85),
 		new HeroCoeffs(5, 135, 90),
 		new HeroCoeffs(6, 140, 95)
 	};

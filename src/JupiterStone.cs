@@ -275,7 +275,7 @@ public class JupiterStone : MonoBehaviour
 		var dir = to - transform.position;
 		dir.z = 0;
 		float len = dir.magnitude;
-		dir /= dir.magnitude;
+		dir.Normalize();
 		// Distance this frame = |tilt| * dt * speedCoeff, clamped to what remains so the stone
 		// stops exactly on the waypoint.
 		float tLen = Mathf.Abs(velocity.x) * Time.deltaTime * speedCoeff;

@@ -55,11 +55,12 @@ public class LevelsGraph : MonoBehaviour
         for(int level = 0; level < levelsCount; level++){
             isLevelOpened[level] = true;
             string levelName = levelNames[level];
-            // Saved status: 0 not completed, 1 completed, 2 perfect; a missing name counts as 0.
+            // Saved score: 0 not completed, else 2 * difficulty + state (1 completed, 2 perfect), as
+            // LevelsSerializer writes it; a missing name counts as 0.
             int stat = (int) (!levelsInfo.Contains(levelName) ? 0 : levelsInfo[levelName]);
             isLevelCompleted[level] = 0 != stat;
-            isLevelPerfectCompleted[level] = 2 == stat;
-            // Maps status to stars: 0 to 0, 1 to 1, 2 to 1 via (stat + 1) >> 1.
+            isLevelPerfectCompleted[level] = 0 != stat && 0 == stat % 2;
+            // Maps the score to stars by difficulty: 0 to 0, 1 and 2 to 1, 3 and 4 to 2, 5 and 6 to 3.
             starsNum[level] = (stat + 1) >> 1;
             stars = Mathf.Min(starsNum[level], stars);
         }

@@ -93,7 +93,7 @@ public class UnitController: MonoBehaviour{
 	int id;
 	bool initalPosDefed = false;
 	Vector3 initialPos = Vector3.zero;
-	UnitIdleState idleState = (UnitIdleState)Random.Range(0, IDLE_STATES_NUM);
+	UnitIdleState idleState;
 	
 	public virtual void Awake(){
 		speed = UnitSpeedParameters.getMoveSpeed(movementSpeed);
@@ -107,6 +107,7 @@ public class UnitController: MonoBehaviour{
 		initialPos = transform.position;
 		initalPosDefed = true;
 		id = idCounter++;
+		idleState = (UnitIdleState)Random.Range(0, IDLE_STATES_NUM);
 	}
 	
 	public virtual void Start(){

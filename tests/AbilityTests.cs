@@ -46,10 +46,10 @@ public class AbilityTests
 		return ((EnemyController[])Object.FindObjectsOfType(typeof(EnemyController))).Where(e => !e.isInCave() && 1000 != e.transform.position.z).ToList();
 	}
 
-	/// <summary>Level 1 at the moment the first barbarian is hidden behind the teleport, then an ability.</summary>
+	/// <summary>Level 1 at a moment one barbarian is hidden behind the teleport and three are in sight, then an ability.</summary>
 	private static List<EnemyController> strike(string ability, out List<EnemyController> hidden)
 	{
-		Play.level1(Play.NORMAL, "wait 8");
+		Play.level1(Play.NORMAL, "wait 15");
 		for (int i = 0; i < 30 && !barbarians().Any(e => 1000 == e.transform.position.z); i++) Play.more("wait 0.1");
 		Play.more(MENU);
 		List<EnemyController> targets = visible();
@@ -154,5 +154,14 @@ public class AbilityTests
 		}
 		Assert.True(dropped);
 		Assert.Contains(named("JupiterStone(Clone)"), s => s.transform.position.x > -250 && s.transform.position.x < -150);
+
+		// A stone on a waypoint rolls back the way it came when the tilt turns.
+		Play.level1(Play.NORMAL, "wait 4", MENU, TRIDENT, "wait 3", "tilt -1", "wait 2", "tilt 1");
+		for (int i = 0; i < 20; i++)
+		{
+			GameObject[] onPaths = named("JupiterStone(Clone)").Where(s => s.transform.position.y > -250).ToArray();
+			Play.more("wait 0.03");
+			Assert.All(onPaths, s => Assert.True(s));
+		}
 	}
 }

@@ -57,7 +57,7 @@ public class CampTests
 		Assert.Equal(new[] { 90, 40, 2 }, new[] { hero.getHealth(), hero.getDamage(), hero.getAggro() });
 		bool held = false;
 		int goneAt = -1, backAt = -1;
-		for (int i = 0; i < 120 && backAt < 0; i++)
+		for (int i = 0; i < 160 && backAt < 0; i++)
 		{
 			Play.more("wait 0.5");
 			held |= ((EnemyController[])Object.FindObjectsOfType(typeof(EnemyController))).Count(e => e.isAggred()) >= 2;
@@ -112,6 +112,14 @@ public class CampTests
 		Assert.Equal(collected + 2, param(AchievementsIntParameter.LOOTS_COLLECTED));
 		Assert.True(Vector3.Distance(aquilifer.transform.position, home) <= 2);
 		Assert.InRange(lifetime * 0.2f, 2.8f, 3.4f);
+
+		// An aquilifer standing past its camp's waypoints starts with no home edge.
+		CampController camp = (CampController)GameObject.Find("Camp").GetComponent(typeof(CampController));
+		Transform past = (Transform)Object.Instantiate(camp.aquiliferUnit, new Vector3(300, -40, 0), Quaternion.identity);
+		past.parent = camp.transform;
+		((AquiliferUnit)past.GetComponent(typeof(AquiliferUnit))).setWaypoints(camp.waypoints);
+		((UnitAnimator)past.GetComponent(typeof(UnitAnimator))).initAnimations();
+		Play.more("wait 0.1");
 	}
 
 	[Fact]

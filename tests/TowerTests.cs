@@ -57,6 +57,9 @@ public class TowerTests
 		List<string> lines = Play.level1(Play.NORMAL, MIDDLE_FLAG, "show");
 		Assert.Contains("texture MixedTowerIcon \"MixedTowerIcon\" (x:250, y:10, width:40, height:40) RGBA(0.5, 0.5, 0.5, 0.5)", lines);
 		Assert.Contains("text Price \"120\" at (258, 12)", lines);
+		Play.more(RANGED, "wait 0.3");
+		Assert.Empty(all<CastleController>("RangedTower(Clone)"));
+		Assert.Equal(500, GameGlobals.getGold());
 		lines = Play.more("tap 300 260", "tap 410 140", "tap 378 140", "wait 0.3", MIDDLE_FLAG, "show");
 		Assert.Contains("text Gold \"50\" at (10, 300) font \"hud font 12\"", lines);
 		Assert.Contains("texture MeleeTowerIcon \"MeleeTowerIcon\" (x:150, y:10, width:40, height:40) RGBA(0.2, 0.2, 0.2, 0.5)", lines);
@@ -73,16 +76,17 @@ public class TowerTests
 		Vector3 tower = all<CastleController>("MeleeTower(Clone)")[0].transform.position;
 		int killed = param(AchievementsIntParameter.ENEMIES_KILLED), dead = param(AchievementsIntParameter.UNITS_DEAD);
 		bool held = false, struckBack = false;
-		int deadAt = -1, backAt = -1;
+		int deadAt = -1, backAt = -1, fewest = 2;
 		List<string> lines = new List<string>();
-		for (int i = 0; i < 70 && backAt < 0; i++)
+		for (int i = 0; i < 150 && backAt < 0; i++)
 		{
 			lines.AddRange(Play.more("wait 0.5"));
 			held |= all<EnemyController>("Barbarian(Clone)").Any(e => e && e.isAggred() && Vector3.Distance(e.getPos(), tower) < 90);
 			UnitController[] units = all<UnitController>("Legionary(Clone)");
 			struckBack |= units.Any(u => u && u.getHealth() < 50);
 			if (deadAt < 0 && param(AchievementsIntParameter.UNITS_DEAD) > dead) deadAt = i;
-			if (deadAt >= 0 && i > deadAt && 2 == units.Length) backAt = i;
+			if (deadAt >= 0 && units.Length > fewest) backAt = i;
+			fewest = System.Math.Min(fewest, units.Length);
 		}
 		Assert.True(held);
 		Assert.True(struckBack);

@@ -4,7 +4,6 @@ using System.Collections;
 using HashtableExt = System.Collections.Hashtable;
 using ArrayListExt = System.Collections.ArrayList;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Sends the waves for the current difficulty, spawns each path's queued enemies at their intervals

@@ -4,7 +4,6 @@ using System.Collections;
 using ArrayListExt = System.Collections.ArrayList;
 using HashtableExt = System.Collections.Hashtable;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// Moves one enemy along its way's waypoints and through teleport pairs, attacks defenders, and
@@ -70,8 +69,8 @@ public class EnemyController : TrackerCallback
 		eAnim = (EnemyAnimator)GetComponent(typeof(EnemyAnimator));
 		// Waypoints are raised by half the sprite height so the sprite stands on the path.
 		heightOffset.y = 0.5f * eAnim.getHeight();
-		Way currentSubZero = (Way)wayToGo.GetComponent(typeof(Way));
-		rawWP = currentSubZero.waypoint;
+		Way wayComponent = (Way)wayToGo.GetComponent(typeof(Way));
+		rawWP = wayComponent.waypoint;
 		wayLen = rawWP.Length;
 		way = new Vector3[wayLen];
 		isTeleport = new bool[wayLen];
@@ -116,8 +115,8 @@ public class EnemyController : TrackerCallback
 		{
 			aggredUnitController.aggredEnemyDead(transform);
 		}
-		EnemyAnimator controller = (EnemyAnimator)GetComponent(typeof(EnemyAnimator));
-		controller.destroy();
+		EnemyAnimator enemyAnimator = (EnemyAnimator)GetComponent(typeof(EnemyAnimator));
+		enemyAnimator.destroy();
 		enemiesTracker.onEnemyDeath(id);
 		Destroy(gameObject);
 		destroyed = true;
@@ -144,10 +143,9 @@ public class EnemyController : TrackerCallback
 		inCave = false;
 		// Depth follows the target waypoint's z, which also restores visibility after teleporting
 		// at INVISIBLE_Z.
-		float prevHeight = way[nextPoint].z;
-		Vector3 placementAccount = cachedTransform.position;
-		placementAccount.z = prevHeight;
-		cachedTransform.position = placementAccount;
+		Vector3 pos = cachedTransform.position;
+		pos.z = way[nextPoint].z;
+		cachedTransform.position = pos;
 		if (aggred)
 		{
 			if (aggredUnit)
@@ -189,10 +187,9 @@ public class EnemyController : TrackerCallback
 			{
 				// Teleport enemy
 				cachedTransform.position = way[nextPoint];
-				float h = INVISIBLE_Z;
-				Vector3 ac = cachedTransform.position;
-				ac.z = h;
-				cachedTransform.position = ac;
+				Vector3 hiddenPos = cachedTransform.position;
+				hiddenPos.z = INVISIBLE_Z;
+				cachedTransform.position = hiddenPos;
 				timeToAppearAfterTeleporting = Time.time + (way[nextPoint] - way[nextPoint - 1]).magnitude / speed;
 				nextPoint++;
 				shouldReturn = true;
@@ -249,12 +246,12 @@ public class EnemyController : TrackerCallback
 	
 	private void emitBullet(Transform target)
 	{
-		Transform shoot = (Transform)Instantiate(bullet,
+		Transform newBullet = (Transform)Instantiate(bullet,
 				new Vector3(transform.position.x, transform.position.y, target.position.z),
 				bullet.rotation);
-		EnemyBullet b = (EnemyBullet)shoot.GetComponent(typeof(EnemyBullet));
-		b.target = target;
-		b.damage = damage;
+		EnemyBullet enemyBullet = (EnemyBullet)newBullet.GetComponent(typeof(EnemyBullet));
+		enemyBullet.target = target;
+		enemyBullet.damage = damage;
 	}
 	
 	public virtual void attacked(float damage)
@@ -335,7 +332,7 @@ public class EnemyController : TrackerCallback
 		{
 			canBeAggred[unitId] = EnemyParameters.isAggrable(movementSpeed, immunity);
 		}
-		return RuntimeServices.UnboxBoolean(canBeAggred[unitId]);
+		return (bool)canBeAggred[unitId];
 	}
 	
 	public virtual bool needNearUnit()
@@ -378,12 +375,12 @@ public class EnemyController : TrackerCallback
 		if (!loot) {
 			return;
 		}
-		Vector3 edgeCenter = transform.position;
-		Transform currentSubZero = (Transform)Instantiate(loot, transform.position, loot.rotation);
-		LootController controller = (LootController)currentSubZero.GetComponent(typeof(LootController));
-		edgeCenter.y += (0.5f * controller.spriteInfo.worldSize.y - heightOffset.y);
-		edgeCenter.z += depth;
-		currentSubZero.position = edgeCenter;
+		Vector3 lootPos = transform.position;
+		Transform lootInstance = (Transform)Instantiate(loot, transform.position, loot.rotation);
+		LootController controller = (LootController)lootInstance.GetComponent(typeof(LootController));
+		lootPos.y += (0.5f * controller.spriteInfo.worldSize.y - heightOffset.y);
+		lootPos.z += depth;
+		lootInstance.position = lootPos;
 		// Relies on nextPoint being at least 1; the loot is tied to the path edge the enemy was
 		// on.
 		controller.setEdge(rawWP[nextPoint - 1], rawWP[nextPoint]);
@@ -422,7 +419,7 @@ public class EnemyController : TrackerCallback
 		killed = true;
 		// Destruction is delayed so the death animation can play; killed blocks further updates
 		// and damage meanwhile.
-		this.Invoke("destroyEnemy", DEATH_ANIM_DELAY);
+		Invoke("destroyEnemy", DEATH_ANIM_DELAY);
 	}
 	
 	public virtual Vector3 getPos()

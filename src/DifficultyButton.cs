@@ -25,9 +25,9 @@ public class DifficultyButton : GUIButton
         {
             GameGlobals.setDifficulty(difficulty);
             
-            var f = gameObject.AddComponent<ZTUPlaySnd>();
-            f.Awake();
-            f.mySndFire = "1_selected_choice_invisible_mixdown";	
+            var selectSound = gameObject.AddComponent<ZTUPlaySnd>();
+            selectSound.Awake();
+            selectSound.mySndFire = "1_selected_choice_invisible_mixdown";	
             
             levelOnMap.loadLevel();	
         }

@@ -59,12 +59,10 @@ public class EnemiesManager : EnemiesTracker
 	public virtual void Update()
 	{
 		timeCum += Time.deltaTime;
-		EnemyController curEnemy;
 		// Enemies are only queued for removal during this loop, because removing from the
 		// hashtable while enumerating it would throw.
-		foreach (EnemyController currEnemyObj in enemies.Values)
+		foreach (EnemyController curEnemy in enemies.Values)
 		{
-			curEnemy = currEnemyObj;
 			if (curEnemy != null)
 			{
 				if (makeEnemiesSlow)
@@ -90,30 +88,28 @@ public class EnemiesManager : EnemiesTracker
 		foreach (int wayId in curPaths.Keys)
 		{
 			ArrayListExt way = (ArrayListExt)curPaths[wayId];
-			int enemies = way.Count;
-			if (enemies == 0)
+			int queued = way.Count;
+			if (queued == 0)
 			{
 				continue;
 			}
 			// Each path list is reversed, so the last element is the next enemy to spawn and
 			// RemoveAt on it is cheap.
-			Triplet intuition = (Triplet)way[enemies - 1];
-			object o = intuition.getSecond();
-			float lastCreationTime = (float)o;
+			Triplet nextSpawn = (Triplet)way[queued - 1];
+			float spawnTime = (float)nextSpawn.getSecond();
 			// At most one enemy per path spawns per frame, and only once its scheduled time has
 			// passed.
-			if (Time.time <= lastCreationTime)
+			if (Time.time <= spawnTime)
 			{
 				continue;
 			}
-			o = intuition.getThird();
-			float creationInterval = (float)o;
-			cloneEnemy((Transform)intuition.getFirst(), (GameObject)idWay[wayId]);
-			way.RemoveAt(enemies - 1);
-			enemies--;
-			if (0 < enemies)
+			float creationInterval = (float)nextSpawn.getThird();
+			cloneEnemy((Transform)nextSpawn.getFirst(), (GameObject)idWay[wayId]);
+			way.RemoveAt(queued - 1);
+			queued--;
+			if (0 < queued)
 			{
-				Triplet nextEnemy = (Triplet)way[enemies - 1];
+				Triplet nextEnemy = (Triplet)way[queued - 1];
 				// The following enemy is scheduled relative to this spawn, using the interval of
 				// the enemy just spawned; e.g. interval 2 at time 10 gives 12.
 				nextEnemy.setSecond(Time.time + creationInterval);
@@ -198,7 +194,7 @@ public class EnemiesManager : EnemiesTracker
 				curPaths[instId] = new ArrayListExt();
 			}
 			ArrayListExt way = (ArrayListExt)curPaths[instId];
-			int enemies = curSW.eNumber;
+			int enemiesNum = curSW.eNumber;
 			// A health of -1 keeps the prefab's own health. Otherwise the prefab itself is
 			// changed, so later clones of it inherit the value.
 			if (!MathUtils.realEq(-1, curSW.enemyHealth))
@@ -206,7 +202,7 @@ public class EnemiesManager : EnemiesTracker
 				EnemyController curController = (EnemyController)curSW.enemy.GetComponent(typeof(EnemyController));
 				curController.health = curSW.enemyHealth;
 			}
-			for (int j = 0; j < enemies; j++)
+			for (int j = 0; j < enemiesNum; j++)
 			{
 				// All entries start at the current time, so the first enemy on each path spawns on
 				// the next frame.
@@ -269,10 +265,10 @@ public class EnemiesManager : EnemiesTracker
 	{
 		int numEnemies = enemies.Values.Count;
 		EnemyController[] enemiesArr = new EnemyController[numEnemies];
-		int tmp = 0;
+		int idx = 0;
 		foreach (EnemyController c in enemies.Values)
 		{
-			enemiesArr[tmp++] = c;
+			enemiesArr[idx++] = c;
 		}
 		int[] order = new int[numEnemies];
 		for (int i = 0; i < numEnemies; i++)
@@ -280,17 +276,17 @@ public class EnemiesManager : EnemiesTracker
 			order[i] = i;
 		}
 		randomShuffle(order);
-		EnemyController[] chen = new EnemyController[amount];
+		EnemyController[] chosenEnemies = new EnemyController[amount];
 		int chosen = 0;
 		for (int i = 0; i < numEnemies && chosen < amount; i++)
 		{
 			EnemyController cur = enemiesArr[order[i]];
 			if (cur && !cur.isInCave())
 			{
-				chen[chosen++] = cur;
+				chosenEnemies[chosen++] = cur;
 			}
 		}
-		return chen;	
+		return chosenEnemies;	
 	}
 	
 	/// <summary>

@@ -53,18 +53,18 @@ public class FlagController : Clickable
 										 (int)spriteInfo.widthHeightPx.x, (int)spriteInfo.widthHeightPx.y, false, pos);
 		sprite.drawLayer = 1;
 		
-		SpriteInfo ssprite = null;
-		// Any other flag type leaves ssprite null, and the sign sprite below then throws.
+		SpriteInfo signSpriteInfo = null;
+		// Any other flag type leaves signSpriteInfo null, and the sign sprite below then throws.
 		if(type == FlagType.NEAR_BATTLE)
-			ssprite = nearBattleSpriteInfo;
+			signSpriteInfo = nearBattleSpriteInfo;
 		else if(type == FlagType.MIDDLE_BATTLE)
-			ssprite = middleBattleSpriteInfo;
+			signSpriteInfo = middleBattleSpriteInfo;
 		else if(type == FlagType.FAR_BATTLE)
-			ssprite = farBattleSpriteInfo;
+			signSpriteInfo = farBattleSpriteInfo;
 		
-		signsprite = spriteManager.AddSprite(gameObject, ssprite.worldSize.x, ssprite.worldSize.y,
-										 (int)(ssprite.textureOffsetPx.x + ssprite.leftBottomPx.x), (int)(ssprite.textureOffsetPx.y + ssprite.leftBottomPx.y),
-										 (int)ssprite.widthHeightPx.x, (int)ssprite.widthHeightPx.y, false, pos + (Vector3)ssprite.worldSpriteOffset);
+		signsprite = spriteManager.AddSprite(gameObject, signSpriteInfo.worldSize.x, signSpriteInfo.worldSize.y,
+										 (int)(signSpriteInfo.textureOffsetPx.x + signSpriteInfo.leftBottomPx.x), (int)(signSpriteInfo.textureOffsetPx.y + signSpriteInfo.leftBottomPx.y),
+										 (int)signSpriteInfo.widthHeightPx.x, (int)signSpriteInfo.widthHeightPx.y, false, pos + (Vector3)signSpriteInfo.worldSpriteOffset);
 		// Drawn above the base flag sprite, which uses layer 1.
 		signsprite.SetDrawLayer(2);
 		

@@ -41,21 +41,21 @@ public class FogOfWar : MonoBehaviour
 
 	private void destroy()
 	{
-		var arr = (EnemiesManager[])UnityEngine.Object.FindObjectsOfType(typeof(EnemiesManager));
+		var managers = (EnemiesManager[])UnityEngine.Object.FindObjectsOfType(typeof(EnemiesManager));
 		// With no EnemiesManager the object is never destroyed.
-		if (0 == arr.Length) return;
-		arr[0].setDefaultSpeed();
+		if (0 == managers.Length) return;
+		managers[0].setDefaultSpeed();
 
 		UnityEngine.Object.Destroy(gameObject);
 	}
 
 	private void attack()
 	{
-		var arr = (EnemiesManager[])UnityEngine.Object.FindObjectsOfType(typeof(EnemiesManager));
-		if (0 == arr.Length) return;
+		var managers = (EnemiesManager[])UnityEngine.Object.FindObjectsOfType(typeof(EnemiesManager));
+		if (0 == managers.Length) return;
 		// Hits at most unitsToDamage enemies. The loop stops at the first null entry, so the
 		// results are treated as packed at the front.
-		var visibleEnemies = arr[0].getRandomVisibleEnemies(unitsToDamage);
+		var visibleEnemies = managers[0].getRandomVisibleEnemies(unitsToDamage);
 		int N = visibleEnemies.Length;
 		for (int i = 0; i < N; i++)
 		{
@@ -64,7 +64,7 @@ public class FogOfWar : MonoBehaviour
 		}
 
 		// The slowdown stays on until destroy restores the default speed at lifeTime.
-		arr[0].setSlowSpeed();
+		managers[0].setSlowSpeed();
 	}
 
 	public FogOfWar()

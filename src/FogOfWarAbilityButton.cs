@@ -10,6 +10,6 @@ public class FogOfWarAbilityButton : AbilityButtonBase
 	public Transform fogOfWar;
 	
 	protected override void performAction() {
-		Transform fw = (Transform)Instantiate(fogOfWar, fogOfWar.transform.position, Quaternion.identity);
+		Instantiate(fogOfWar, fogOfWar.position, Quaternion.identity);
 	}
 }

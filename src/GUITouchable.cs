@@ -95,11 +95,10 @@ public class GUITouchable : MonoBehaviour
 			// In plain mode a touch fires once, at TouchPhase.Began inside the texture.
 			if (TouchPhase.Began == phase && 1 == Input.touchCount)
 			{
-				Vector3 touchPos = mouse;
-				if (guiTexture.HitTest(touchPos))
+				if (guiTexture.HitTest(mouse))
 				{
 					playSound();
-					onTouch(touchPos);
+					onTouch(mouse);
 				}
 			}
 		}

@@ -65,7 +65,7 @@ public class GameGlobals
 		experience = PlayerPrefs.GetInt(EXP_SAVE_KEY, EXP_DEFAULT);
 		baseLifes = BASE_LIFES_DEFAULT;
 		campDamage = 0;
-		campLevel = 1;
+		campLevel = CAMP_LEVEL_DEFAULT;
 		hero = null;
 		waveExp = 0;
 		overalExp = 0;

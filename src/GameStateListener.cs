@@ -99,8 +99,7 @@ public class GameStateListener : MonoBehaviour
 		if (Race.NONE != raceToOpen)
 		{
 			var racesDestroyed = PlayerPrefs.GetInt(RACES_DESTROYED_SAVE_KEY, RACES_DESTRYOED_DEFAULT_VALUE);
-			var race = (int)raceToOpen;
-			PlayerPrefs.SetInt(RACES_DESTROYED_SAVE_KEY, racesDestroyed | race);
+			PlayerPrefs.SetInt(RACES_DESTROYED_SAVE_KEY, racesDestroyed | (int)raceToOpen);
 		}
 	}
 }

@@ -16,7 +16,6 @@ public class GeneralIntAchievement : AchievementBase{
 		if (sieve <= AchievementsParamCounter.getIntParam(param)){
 			openAchievement();
 		}
-		return;
 	}
 	
 	public override void updateProgress () {

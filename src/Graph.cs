@@ -36,8 +36,8 @@ public class Graph : MonoBehaviour
     
     public virtual void Awake()
     {
-        this.buildGraph();
-        this.floydWarshall();
+        buildGraph();
+        floydWarshall();
     }
     
     private void buildGraph()
@@ -92,7 +92,6 @@ public class Graph : MonoBehaviour
 			if (i == j || MathUtils.realEq(-1.0f, adj[i, j]))
             {
 				par[i, j] = -1;
-                continue;
             }
             else
             {
@@ -210,7 +209,7 @@ public class Graph : MonoBehaviour
         // path is shared state, so it is cleared before each query.
         path.Clear();
         
-        this.findPathIterative(u, v);
+        findPathIterative(u, v);
         
         var sz = path.Count;
         

@@ -51,13 +51,13 @@ public class AchievementsManager : MonoBehaviour {
 		if (Input.touchCount == 1 && !UIGlobals.guiTouch && !UIGlobals.blockUI){
 			var touch = Input.GetTouch(0);
 			if (touch.phase == TouchPhase.Moved){
-				var wprev = touch.deltaPosition;
+				var delta = touch.deltaPosition;
 				// Converting the touch delta and the screen origin separately and subtracting
 				// turns a pixel delta into a world-space delta for this camera.
-				var prev = Camera.main.ScreenToWorldPoint(new Vector3(wprev.x, wprev.y, 0));
-				var z = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
-				displacement.x = prev.x - z.x;
-				displacement.y = prev.y - z.y;
+				var deltaWorld = Camera.main.ScreenToWorldPoint(new Vector3(delta.x, delta.y, 0));
+				var worldOrigin = Camera.main.ScreenToWorldPoint(new Vector3(0, 0, 0));
+				displacement.x = deltaWorld.x - worldOrigin.x;
+				displacement.y = deltaWorld.y - worldOrigin.y;
 			}
 		}
 		// Apply input scales

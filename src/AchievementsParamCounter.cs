@@ -47,9 +47,9 @@ public class AchievementsParamCounter : MonoBehaviour {
 		}
 		// The far, mixed and near tower counters start from zero on every load, so their
 		// achievements need the count within one session.
-		intParameters[7] = 0;
-		intParameters[8] = 0;
-		intParameters[9] = 0;
+		intParameters[(int)AchievementsIntParameter.FAR_TOWERS_BUILT] = 0;
+		intParameters[(int)AchievementsIntParameter.MIXED_TOWERS_BUILT] = 0;
+		intParameters[(int)AchievementsIntParameter.NEAR_TOWERS_BUILT] = 0;
 		
 		// WavesFinished
 		achievements[(int)AchievementsIntParameter.WAVES_FINISHED].Add(
@@ -68,29 +68,29 @@ public class AchievementsParamCounter : MonoBehaviour {
 		achievements[(int)AchievementsIntParameter.TOWERS_BUILT].Add(
 			new GeneralIntAchievement("742862", AchievementsIntParameter.TOWERS_BUILT, 500, true));
 		// FarTowersBuilt
-		achievements[7].Add(
+		achievements[(int)AchievementsIntParameter.FAR_TOWERS_BUILT].Add(
 			new GeneralIntAchievement("692352", AchievementsIntParameter.FAR_TOWERS_BUILT, 10, false));
 		// MixedTowersBuilt
-		achievements[8].Add(
+		achievements[(int)AchievementsIntParameter.MIXED_TOWERS_BUILT].Add(
 			new GeneralIntAchievement("692372", AchievementsIntParameter.MIXED_TOWERS_BUILT, 10, false));
 		// NearTowersBuilt
-		achievements[9].Add(
+		achievements[(int)AchievementsIntParameter.NEAR_TOWERS_BUILT].Add(
 			new GeneralIntAchievement("692392", AchievementsIntParameter.NEAR_TOWERS_BUILT, 10, false));
 		// FarTowersBuilt
-		achievements[7].Add(
+		achievements[(int)AchievementsIntParameter.FAR_TOWERS_BUILT].Add(
 			new GeneralIntAchievement("692362", AchievementsIntParameter.FAR_TOWERS_BUILT, 15, false));
 		// MixedTowersBuilt
-		achievements[8].Add(
+		achievements[(int)AchievementsIntParameter.MIXED_TOWERS_BUILT].Add(
 			new GeneralIntAchievement("692382", AchievementsIntParameter.MIXED_TOWERS_BUILT, 15, false));
 		// NearTowersBuilt
-		achievements[9].Add(
+		achievements[(int)AchievementsIntParameter.NEAR_TOWERS_BUILT].Add(
 			new GeneralIntAchievement("692402", AchievementsIntParameter.NEAR_TOWERS_BUILT, 15, false));
 		// TowersSold
-		achievements[20].Add(
+		achievements[(int)AchievementsIntParameter.TOWERS_SOLD].Add(
 			new GeneralIntAchievement("747862", AchievementsIntParameter.TOWERS_SOLD, 10, false));
-		achievements[20].Add(
+		achievements[(int)AchievementsIntParameter.TOWERS_SOLD].Add(
 			new GeneralIntAchievement("747872", AchievementsIntParameter.TOWERS_SOLD, 50, false));
-		achievements[20].Add(
+		achievements[(int)AchievementsIntParameter.TOWERS_SOLD].Add(
 			new GeneralIntAchievement("747882", AchievementsIntParameter.TOWERS_SOLD, 100, false));
 		// EnemiesKilled
 		achievements[(int)AchievementsIntParameter.ENEMIES_KILLED].Add(
@@ -145,9 +145,9 @@ public class AchievementsParamCounter : MonoBehaviour {
 		achievements[(int)AchievementsIntParameter.HERO_LEVELS_OBTAINED].Add(
 			new GeneralIntAchievement("692612", AchievementsIntParameter.HERO_LEVELS_OBTAINED, 9, false));
 		// BossesKilled
-		achievements[12].Add(
+		achievements[(int)AchievementsIntParameter.BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742842", AchievementsIntParameter.BOSSES_KILLED, 50, true));
-		achievements[12].Add(
+		achievements[(int)AchievementsIntParameter.BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742852", AchievementsIntParameter.BOSSES_KILLED, 100, true));
 
 		// CelticBossesKilled
@@ -158,43 +158,43 @@ public class AchievementsParamCounter : MonoBehaviour {
 		achievements[(int)AchievementsIntParameter.CELTIC_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("692702", AchievementsIntParameter.CELTIC_BOSSES_KILLED, 20, true));	
 		// SassanidBossesKilled
-		achievements[10].Add(
+		achievements[(int)AchievementsIntParameter.SASSANID_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742722", AchievementsIntParameter.SASSANID_BOSSES_KILLED, 5, true));
-		achievements[10].Add(
+		achievements[(int)AchievementsIntParameter.SASSANID_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742742", AchievementsIntParameter.SASSANID_BOSSES_KILLED, 10, true));
-		achievements[10].Add(
+		achievements[(int)AchievementsIntParameter.SASSANID_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742762", AchievementsIntParameter.SASSANID_BOSSES_KILLED, 20, true));
 		// CarthaginianBossesKilled
-		achievements[11].Add(
+		achievements[(int)AchievementsIntParameter.CARTHAGINIAN_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742812", AchievementsIntParameter.CARTHAGINIAN_BOSSES_KILLED, 5, true));
-		achievements[11].Add(
+		achievements[(int)AchievementsIntParameter.CARTHAGINIAN_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742822", AchievementsIntParameter.CARTHAGINIAN_BOSSES_KILLED, 10, true));
-		achievements[11].Add(
+		achievements[(int)AchievementsIntParameter.CARTHAGINIAN_BOSSES_KILLED].Add(
 			new GeneralIntAchievement("742832", AchievementsIntParameter.CARTHAGINIAN_BOSSES_KILLED, 20, true));
 		// CarthaginianLevelsCompleted
-		achievements[13].Add(
+		achievements[(int)AchievementsIntParameter.CARTHAGINIAN_LEVELS_COMPLETED].Add(
 			new GeneralIntAchievement("747372", AchievementsIntParameter.CARTHAGINIAN_LEVELS_COMPLETED, 1, false));
 		// CelticLevelsCompleted
-		achievements[14].Add(
+		achievements[(int)AchievementsIntParameter.CELTIC_LEVELS_COMPLETED].Add(
 			new GeneralIntAchievement("747382", AchievementsIntParameter.CELTIC_LEVELS_COMPLETED, 1, false));
 		// SassanidLevelsCompleted
-		achievements[15].Add(
+		achievements[(int)AchievementsIntParameter.SASSANID_LEVELS_COMPLETED].Add(
 			new GeneralIntAchievement("747392", AchievementsIntParameter.SASSANID_LEVELS_COMPLETED, 1, false));
 		// AllLevelsEasy
-		achievements[16].Add(
+		achievements[(int)AchievementsIntParameter.ALL_LEVELS_EASY].Add(
 			new GeneralIntAchievement("747412", AchievementsIntParameter.ALL_LEVELS_EASY, 1, false));
 		// AllLevelsNormal
-		achievements[17].Add(
+		achievements[(int)AchievementsIntParameter.ALL_LEVELS_NORMAL].Add(
 			new GeneralIntAchievement("747422", AchievementsIntParameter.ALL_LEVELS_NORMAL, 1, false));
 		// AllLevelsHard
-		achievements[18].Add(
+		achievements[(int)AchievementsIntParameter.ALL_LEVELS_HARD].Add(
 			new GeneralIntAchievement("747432", AchievementsIntParameter.ALL_LEVELS_HARD, 1, false));
 		// UnitsLost
-		achievements[19].Add(
+		achievements[(int)AchievementsIntParameter.UNITS_DEAD].Add(
 			new GeneralIntAchievement("747832", AchievementsIntParameter.UNITS_DEAD, 100, false));
-		achievements[19].Add(
+		achievements[(int)AchievementsIntParameter.UNITS_DEAD].Add(
 			new GeneralIntAchievement("747842", AchievementsIntParameter.UNITS_DEAD, 1000, false));
-		achievements[19].Add(
+		achievements[(int)AchievementsIntParameter.UNITS_DEAD].Add(
 			new GeneralIntAchievement("747852", AchievementsIntParameter.UNITS_DEAD, 5000, false));
 		
 		
@@ -267,7 +267,7 @@ public class AchievementsParamCounter : MonoBehaviour {
 	private void  updateAllAchievementsProgress () {
 		var counter = achievements.Length;
 		for (var i = 0; i < counter; i ++){
-			var achievementSet = achievements[i] as ArrayList;
+			var achievementSet = achievements[i];
 			if (null == achievementSet)
 			{
 				continue;

@@ -136,11 +136,11 @@ public class AquiliferUnit : UnitController {
 		
 		if (0 > nextP || path.Count <= nextP) Debug.Log("Invalid path index.");
 		
-		GameObject path_nextP = (GameObject)path[nextP];
+		GameObject nextWaypoint = (GameObject)path[nextP];
 		// Teleport pairs are skipped instantly; otherwise the unit walks toward the next waypoint
 		// and advances on arrival.
 		if (tryToTeleport(heightOffset)
-		||  aquiliferMoveTo(path_nextP.transform.position, heightOffset)) {
+		||  aquiliferMoveTo(nextWaypoint.transform.position, heightOffset)) {
 			++nextP;
 			// myE tracks the edge the unit stands on, so the next path search starts from the
 			// correct place.

@@ -24,9 +24,9 @@ public class BattleEagleAbilityButton : AbilityButtonBase
 		for(int i = 0; i < len; i++) {
 			// A null entry ends the loop; the remaining entries get no eagle.
 			if(!enemies[i]) return;
-			Transform mf = (Transform)Instantiate(eagle, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, eagle.transform.position.z), Quaternion.Euler(0, 0, UnityEngine.Random.Range(0f, 360f)));
-			BattleEagle b = (BattleEagle)mf.GetComponent(typeof(BattleEagle));
-			b.enemy = enemies[i];
+			Transform eagleClone = (Transform)Instantiate(eagle, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, eagle.position.z), Quaternion.Euler(0, 0, UnityEngine.Random.Range(0f, 360f)));
+			BattleEagle battleEagle = (BattleEagle)eagleClone.GetComponent(typeof(BattleEagle));
+			battleEagle.enemy = enemies[i];
 		}
 	}
 }

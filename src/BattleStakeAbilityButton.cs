@@ -21,9 +21,9 @@ public class BattleStakeAbilityButton : AbilityButtonBase
 		for(int i = 0; i < len; i++) {
 			// Stops at the first null entry; no later enemies are targeted.
 			if(!enemies[i]) return;
-			Transform mf = (Transform)Instantiate(stake, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, stake.transform.position.z), Quaternion.identity);
-			BattleStake b = (BattleStake)mf.GetComponent(typeof(BattleStake));
-			b.enemy = enemies[i];
+			Transform stakeClone = (Transform)Instantiate(stake, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, stake.position.z), Quaternion.identity);
+			BattleStake battleStake = (BattleStake)stakeClone.GetComponent(typeof(BattleStake));
+			battleStake.enemy = enemies[i];
 		}
 	}
 }

@@ -133,12 +133,12 @@ public class BulletBase : MonoBehaviour {
 		prevPos = (Vector2)(cachedTransform.position - (Vector3)prevPos);
 		
 		// Faces the sprite along the movement of this frame.
-		@cachedTransform.rotation = Quaternion.Euler(0,0, Mathf.Atan2(prevPos.y, prevPos.x) * 57.29578f);
+		cachedTransform.rotation = Quaternion.Euler(0,0, Mathf.Atan2(prevPos.y, prevPos.x) * 57.29578f);
 		spriteManager.ShowSprite(sprite);
 		var dist = float.MaxValue;
 		if (target){
-			var velocity = (Vector2)(target.position - cachedTransform.position);
-			dist = velocity.magnitude;
+			var toTarget = (Vector2)(target.position - cachedTransform.position);
+			dist = toTarget.magnitude;
 			if (MathUtils.realLs(dist, ATTACK_RADIUS)){
 				attackTarget();
 				destroyBullet();

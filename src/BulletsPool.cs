@@ -44,8 +44,8 @@ public class BulletsPool {
 		var bulletController = unitBullet.GetComponent(typeof(UnitBullet)) as UnitBullet;
 		bulletController.target = enemy;
 		bulletController.damage = damage;
-		var enemyContainer = enemy.GetComponent(typeof(EnemyController)) as EnemyController;
-		bulletController.targetSpeed = enemyContainer.getVelocity();
+		var enemyController = enemy.GetComponent(typeof(EnemyController)) as EnemyController;
+		bulletController.targetSpeed = enemyController.getVelocity();
 		// Restores the name because pool buckets are keyed by it.
 		unitBullet.name = name;
 		// Start is called by hand since a reactivated object does not run Start again in Unity.

@@ -37,7 +37,7 @@ public class CameraPinchZoom : MonoBehaviour
 			if (touchZero.phase != TouchPhase.Moved || touchOne.phase != TouchPhase.Moved) {
 				zooming = false;
 				return;
-			};
+			}
 			
 			// detect that zooming just started, remember on what point
 			if (!zooming) {
@@ -47,7 +47,7 @@ public class CameraPinchZoom : MonoBehaviour
 				target = camera.ScreenToWorldPoint(new Vector3(touchesCenter.x, touchesCenter.y, 0));
 				target.z = transform.position.z;
 				zooming = true;
-			};
+			}
 			
 			var curTouchDistFor2 = touchZero.position - touchOne.position;
 			var prevTouchDistFor2 = (touchZero.position-touchZero.deltaPosition) - (touchOne.position-touchOne.deltaPosition);

@@ -30,7 +30,7 @@ public class CameraScrolling : MonoBehaviour
 		
 		if (Input.touchCount != 1 || UIGlobals.guiTouch || UIGlobals.blockUI) {
 			return;
-		};
+		}
 		
 		var touch = Input.GetTouch(0);
 		if (TouchPhase.Moved == touch.phase) {
@@ -49,7 +49,7 @@ public class CameraScrolling : MonoBehaviour
 		var position = ComputePosition();
 		// The layers shift by the clamped movement, not the raw offset, so they stop when the
 		// camera hits a bound.
-		if (!!parallax && (!MathUtils.realEq(0, scrollOffset.x) || !MathUtils.realEq(0, scrollOffset.y))) parallax.shiftBackground(position - transform.position);
+		if (parallax && (!MathUtils.realEq(0, scrollOffset.x) || !MathUtils.realEq(0, scrollOffset.y))) parallax.shiftBackground(position - transform.position);
 		transform.position = position;
 	}
 	
@@ -58,7 +58,7 @@ public class CameraScrolling : MonoBehaviour
 		// The camera is moved for a moment so ViewportToWorldPoint can measure the view edges at
 		// the candidate position. It is put back before returning.
 		var newPosition = transform.position + scrollOffset;
-		var right_top = new Vector3();
+		var correction = new Vector3();
 			//вычисляем новую позицию лево, низ обзора камеры в координатах сцены
 		var prevPosition = transform.position;
 		
@@ -68,18 +68,18 @@ public class CameraScrolling : MonoBehaviour
 
 		// First the view is pulled back so its top right stays inside the level. Then it is pushed
 		// so its bottom left does, which wins if the view is larger than the level.
-		right_top.x = Mathf.Min(levelBounds.xMax - viewRightTop.x, 0f);
-		right_top.y = Mathf.Min(levelBounds.yMax - viewRightTop.y, 0f);
+		correction.x = Mathf.Min(levelBounds.xMax - viewRightTop.x, 0f);
+		correction.y = Mathf.Min(levelBounds.yMax - viewRightTop.y, 0f);
 		
-		newPosition = newPosition + right_top;
+		newPosition = newPosition + correction;
 
 		transform.position = newPosition;
 
-		var left_down = camera.ViewportToWorldPoint(new Vector3(0.0f, 0.0f, 0));
-		right_top.x = Mathf.Max(levelBounds.xMin - left_down.x, 0f);
-		right_top.y = Mathf.Max(levelBounds.yMin - left_down.y, 0f);
+		var viewLeftBottom = camera.ViewportToWorldPoint(new Vector3(0.0f, 0.0f, 0));
+		correction.x = Mathf.Max(levelBounds.xMin - viewLeftBottom.x, 0f);
+		correction.y = Mathf.Max(levelBounds.yMin - viewLeftBottom.y, 0f);
 
-		newPosition = newPosition + right_top;
+		newPosition = newPosition + correction;
 		
 		transform.position = prevPosition;
 		return newPosition;

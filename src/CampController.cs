@@ -86,7 +86,7 @@ public class CampController : CastleBase
 			EnemyController eController = (EnemyController) enemy.GetComponent(typeof(EnemyController));
 			if (eController.needNearUnit())
 				eController.setNearUnit(heroUnit);
-		};
+		}
 	}
 	
 	public override void unitDead(int index)
@@ -98,10 +98,10 @@ public class CampController : CastleBase
 	
 	private void instUnit()
 	{
-		Transform queenTrans = (Transform)Instantiate(unit, transform.position, unit.rotation);
-		queenTrans.parent = gameObject.transform;
+		Transform heroTrans = (Transform)Instantiate(unit, transform.position, unit.rotation);
+		heroTrans.parent = gameObject.transform;
 		
-		UnitAnimator anim = (UnitAnimator) queenTrans.GetComponent(typeof(UnitAnimator));
+		UnitAnimator anim = (UnitAnimator) heroTrans.GetComponent(typeof(UnitAnimator));
 		anim.initAnimations();
 		
 		Vector3 position = transform.position;
@@ -110,10 +110,10 @@ public class CampController : CastleBase
 		position.x += -0.5f * spriteInfo.worldSize.x;
 		position.y += 0.5f * (anim.spriteInfo.worldSize.y - spriteInfo.worldSize.y);
 		position.z = unit.position.z - position.z;
-		queenTrans.position = position;
+		heroTrans.position = position;
 		
-		heroUnit = queenTrans.gameObject;
-		uController = (UnitController) queenTrans.GetComponent(typeof(UnitController));
+		heroUnit = heroTrans.gameObject;
+		uController = (UnitController) heroTrans.GetComponent(typeof(UnitController));
 		uController.setTowerIndex(0);
 		uController.setWaypoints(getWaypoints());
 		uController.setBonusFromTower(new TowerUpgrade());
@@ -123,9 +123,7 @@ public class CampController : CastleBase
 	{
 		// The icon is hidden only when both the tower table and the hero's max camp level have
 		// been reached. Otherwise level+1 is priced, and this breaks if it is past LEVELS_NUM.
-		if (TowerUpgradeTable.LEVELS_NUM <= level && new HeroParams().getMaxCampLevel() <= level)
-			;
-		else
+		if (TowerUpgradeTable.LEVELS_NUM > level || new HeroParams().getMaxCampLevel() > level)
 			upgradeClone = showIcon(upgradeIcon, Camera.main.WorldToScreenPoint(transform.position), UPGRADE_ICON_OFFSET, CampLevelParameters.getCampParameters(level+1).price);
 			
 		circlesSpriteManager.ShowSprite(visCircleSprite);
@@ -136,7 +134,7 @@ public class CampController : CastleBase
 	
 	public override bool untouch()
 	{
-		if (!!upgradeClone)
+		if (upgradeClone)
 			Destroy(upgradeClone.gameObject);
 		
 		circlesSpriteManager.HideSprite(visCircleSprite);
@@ -193,9 +191,9 @@ public class CampController : CastleBase
 		goldAccumulation += _params.goldPerSecond;
 		// Only whole coins are paid out. The fraction carries over, for example 0.2 per second
 		// pays 1 gold every fifth tick.
-		var gt = Mathf.FloorToInt(goldAccumulation);
-		GameGlobals.addGold(gt);
-		goldAccumulation -= gt;
+		var wholeGold = Mathf.FloorToInt(goldAccumulation);
+		GameGlobals.addGold(wholeGold);
+		goldAccumulation -= wholeGold;
 	}
 	
 	private float goldAccumulation;

@@ -130,7 +130,7 @@ public class CastleBase : MonoBehaviour
 		// Only the first child with a guiText gets the position and price.
 		foreach (Transform child in copy)
 		{
-			if (!!child.guiText)
+			if (child.guiText)
 			{
 				child.guiText.pixelOffset += pos;
 				child.guiText.text = "" + price; //hack

@@ -230,18 +230,18 @@ public class CastleController : CastleBase {
 	/// again.
 	/// </summary>
 	public override bool untouch () {
-		bool uncatched = false;
+		bool iconsClosed = false;
 		if (sellClone) {
 			Destroy (sellClone.gameObject, ICONS_DISSAPEAR_DELAY);
-			uncatched = true;
+			iconsClosed = true;
 		}
 		if (upgradeClone) {
 			removeUpgradeTooltip ();
 			Destroy (upgradeClone.gameObject, ICONS_DISSAPEAR_DELAY);
-			uncatched = true;
+			iconsClosed = true;
 		}
 		circlesSpriteManager.HideSprite (visCircleSprite);
-		return uncatched;
+		return iconsClosed;
 	}
 
 	void removeUpgradeTooltip () {
@@ -280,14 +280,14 @@ public class CastleController : CastleBase {
 	}
 
 	public override bool canUpgrade () {
-		bool enoughLevel = campLevelIsOkToUpgrade ();
-		if (enoughLevel) {
-			enoughLevel = TowerUpgradeTable.LEVELS_NUM > level;
+		bool ok = campLevelIsOkToUpgrade ();
+		if (ok) {
+			ok = TowerUpgradeTable.LEVELS_NUM > level;
 		}
-		if (enoughLevel) {
-			enoughLevel = GameGlobals.canBuy(upgradeTable.getUpgrade(level + 1).price);
+		if (ok) {
+			ok = GameGlobals.canBuy(upgradeTable.getUpgrade(level + 1).price);
 		}
-		return enoughLevel;
+		return ok;
 	}
 
 	public override bool campLevelIsOkToUpgrade () {

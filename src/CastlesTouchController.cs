@@ -44,8 +44,7 @@ public class CastlesTouchController : MonoBehaviour {
 				// it.
 				if(!clickableTouched && !UIGlobals.guiTouch) {
 					Ray ray = Camera.main.ScreenPointToRay( t.position );			
-					RaycastHit[] hits = null;
-					hits = Physics.RaycastAll(ray);
+					RaycastHit[] hits = Physics.RaycastAll(ray);
 					if (!findClickable (hits)) {
 						findCastle (hits);
 					}
@@ -105,8 +104,8 @@ public class CastlesTouchController : MonoBehaviour {
 			moveTime = 0;
 		}
 		moved = moved || TouchPhase.Moved == phase;
-		moved &= !(TouchPhase.Stationary == phase);
-		moved &= !(TouchPhase.Ended == phase);
+		moved &= TouchPhase.Stationary != phase;
+		moved &= TouchPhase.Ended != phase;
 	}
 
 	private bool checkTouches () {

@@ -76,7 +76,7 @@ public class CloseCombatUnit : UnitController {
 		setState(UnitState.ATTACK);
 		
 		EnemyController script = (EnemyController)enemy.GetComponent(typeof(EnemyController));
-		script.attacked((float)getDamage());
+		script.attacked(getDamage());
 				
 		directionRight = MathUtils.realGtEq(enemy.position.x, cachedTransform.position.x);
 		

@@ -19,12 +19,11 @@ public class BattleStake : MonoBehaviour
 	public virtual void Start()
 	{
 		transform.position = enemy.getPos();
-		var _transform = transform;
-		var position = _transform.position;
+		var position = transform.position;
 		// Lifts the sprite so its bottom sits on the enemy: half the sprite height minus the
 		// enemy's height offset.
 		position.y = position.y + (0.5f * spriteInfo.worldSize.y - enemy.getHeightOffset());
-		_transform.position = position;
+		transform.position = position;
 
 		spriteInfo.prepare();
 		spriteManager = (LinkedSpriteManager)spriteInfo.spriteManagerObject.GetComponent(typeof(LinkedSpriteManager));

@@ -27,7 +27,7 @@ public class HandbookMover : MonoBehaviour {
             if (HANDBOOK_MAIN_IND == lowerBound)	
                 Application.LoadLevel(MAP_LEVEL);
             else 
-                setLowerUpperBound(0, 0);
+                setLowerUpperBound(HANDBOOK_MAIN_IND, HANDBOOK_MAIN_IND);
     }
     
     public virtual void goLeft()

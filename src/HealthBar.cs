@@ -31,7 +31,6 @@ public class HealthBar
         this.client = client;
         this.offset = offset;
         this.initialHealth = initialHealth;
-        float maxHealth = initialHealth;
         GameObject spriteManagerObj = SpriteManagersController.getSMObj(SPRITE_MANAGER);
         spriteManager = (LinkedSpriteManager) spriteManagerObj.GetComponent(typeof (LinkedSpriteManager));
         healthBarBackSprite = spriteManager.AddSprite

@@ -14,17 +14,17 @@ public class HeroMenuRelativePosition : MonoBehaviour
             // Example: a 640 px high screen with a base height of 320 doubles relativeOffset.
             float relativeCoef = screenSize.y / MenusRelativePosition.BASE_SIZE.y;
             HeroBackPosition heroBack = heroBackPos[0];
-            Vector2 wronglyHeroScreenPos = heroBack.getScreenPos() + relativeOffset * relativeCoef;
+            Vector2 targetScreenPos = heroBack.getScreenPos() + relativeOffset * relativeCoef;
             if(null != guiText)
-                guiText.pixelOffset = wronglyHeroScreenPos;
+                guiText.pixelOffset = targetScreenPos;
             if(null != guiTexture){
                 // pixelInset returns a copy, so the rect must be read, changed and written back
                 // for each coordinate.
                 Rect rect = guiTexture.pixelInset;
-                rect.x = wronglyHeroScreenPos.x;
+                rect.x = targetScreenPos.x;
                 guiTexture.pixelInset = rect;
                 rect = guiTexture.pixelInset;
-                rect.y = wronglyHeroScreenPos.y;
+                rect.y = targetScreenPos.y;
                 guiTexture.pixelInset = rect;
             }
         }

@@ -5,10 +5,10 @@ public class HeroUnit : CloseCombatUnit {
 	/// <summary>
 	/// HeroParams reads saved experience when the object is constructed.
 	/// </summary>
-	HeroParams @params;
+	HeroParams heroParams;
 	
 	public HeroUnit() {
-		@params = new HeroParams();
+		heroParams = new HeroParams();
 	}
 
 	public override void Awake() {
@@ -18,15 +18,15 @@ public class HeroUnit : CloseCombatUnit {
 	
 	override public int getHealth() {
 		// Max health comes from the hero level; damage taken is subtracted from it.
-		return @params.getHealth() - damageFromEnemies;
+		return heroParams.getHealth() - damageFromEnemies;
 	}
 		
 	override public int getDamage() {
-		return @params.getDamage();
+		return heroParams.getDamage();
 	}
 	
 	override public int getAggro() {
-		return @params.getAggro();
+		return heroParams.getAggro();
 	}
 
 	/// <summary>
@@ -51,7 +51,7 @@ public class HeroUnit : CloseCombatUnit {
 	/// </summary>
 	virtual public void updateLevel() {
 		int exp = GameGlobals.getExp();
-		if (@params.getNextLevelExp() <= exp)
-			@params.incLevel();
+		if (heroParams.getNextLevelExp() <= exp)
+			heroParams.incLevel();
 	}
 }

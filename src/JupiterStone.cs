@@ -61,8 +61,7 @@ public class JupiterStone : MonoBehaviour
 		// before a new level loads.
 		if (!inited)
 		{
-			LevelBounds levelBounds = LevelBounds.GetInstance();
-			JupiterStone.levelBounds = levelBounds.bounds;
+			levelBounds = LevelBounds.GetInstance().bounds;
 			GameObject gameConrollers = GameObject.Find("_GameControllers");
 			graph = (Graph)gameConrollers.GetComponent(typeof(Graph));
 			buildWaysInfo();
@@ -128,17 +127,15 @@ public class JupiterStone : MonoBehaviour
 			if (TIntersectType.Miss != inter.type && MathUtils.realLs(y, inter.p.y + offset.y))
 			{
 				onSurface = true;
-				var a = inter.p.y + offset.y;
 				var position = transform.position;
-				position.y = a;
+				position.y = inter.p.y + offset.y;
 				transform.position = position;
 
 			}
 			else
 			{
-				var b = y;
 				var position = transform.position;
-				position.y = b;
+				position.y = y;
 				transform.position = position;
 			}
 		}
@@ -149,8 +146,8 @@ public class JupiterStone : MonoBehaviour
 			velocity.x = Input.acceleration.y;
 			velocity.x *= (ScreenOrientation.LandscapeLeft != Screen.orientation ? 1 : -1);
 			var toRight = MathUtils.realGt(velocity.x, 0);
-			var bottomE = (!toRight ? eL : eR);
-			var topE = (!toRight ? eR : eL);
+			var bottomE = (toRight ? eR : eL);
+			var topE = (toRight ? eL : eR);
 			// Stops rolling when the target end is more than MIN_Y_DELTA (10) above the other end,
 			// so the stone only rolls down or across.
 			if (MathUtils.realGt(bottomE.transform.position.y - topE.transform.position.y, MIN_Y_DELTA))
@@ -163,7 +160,7 @@ public class JupiterStone : MonoBehaviour
 				var info = (WPInfo)WPSInfo[Graph.getId(bottomE)];
 				// Continues onto the lowest neighbour on the same side. With none, the stone falls
 				// and searches for a surface below its current bottom.
-				int WPId = (!toRight ? info.left : info.right);
+				int WPId = (toRight ? info.right : info.left);
 
 				if (-1 != WPId)
 				{
@@ -208,16 +205,15 @@ public class JupiterStone : MonoBehaviour
 		if (!WPSInfo.Contains(u)) WPSInfo[u] = new WPInfo();
 		var info = (WPInfo)WPSInfo[u];
 		var toRight = MathUtils.realLs(uPos.x, vPos.x);
-		int curWP = (!toRight ? info.left : info.right);
-		bool needUpdate = (-1 == curWP);
-		needUpdate = (needUpdate || MathUtils.realLs(vPos.y, getWP(curWP).transform.position.y));
+		int curWP = (toRight ? info.right : info.left);
+		bool needUpdate = -1 == curWP || MathUtils.realLs(vPos.y, getWP(curWP).transform.position.y);
 		if (needUpdate)
 			if (toRight) info.right = v; else info.left = v;
 	}
 
 	private static GameObject getWP(int id)
 	{
-		return (GameObject)(!idObj.Contains(id) ? null : idObj[id]);
+		return (GameObject)(idObj.Contains(id) ? idObj[id] : null);
 	}
 
 	private static void buildSegments()
@@ -230,8 +226,8 @@ public class JupiterStone : MonoBehaviour
 
 		for (int i = 0; i < n; i++)
 		{
-			var v = edges[i];
-			segs[i] = new TSegment(v.u.transform.position, v.v.transform.position);
+			var e = edges[i];
+			segs[i] = new TSegment(e.u.transform.position, e.v.transform.position);
 		}
 	}
 
@@ -320,8 +316,8 @@ public class JupiterStone : MonoBehaviour
 
 	private void updateCurEdgeInfo()
 	{
-		eR = (!MathUtils.realGt(curE.u.transform.position.x, curE.v.transform.position.x) ? curE.v : curE.u);
-		eL = (!MathUtils.realGt(curE.u.transform.position.x, curE.v.transform.position.x) ? curE.u : curE.v);
+		eR = (MathUtils.realGt(curE.u.transform.position.x, curE.v.transform.position.x) ? curE.u : curE.v);
+		eL = (MathUtils.realGt(curE.u.transform.position.x, curE.v.transform.position.x) ? curE.v : curE.u);
 	}
 
 	public static void resetState()

@@ -15,7 +15,7 @@ public class JupiterTridentAbilityButton : AbilityButtonBase
 	protected override void performAction() {
 		for (int i = 0; i < stonesNum; i++) {
 			// Each stone gets a random spin about Z and spawns off screen.
-			Transform st = (Transform)Instantiate(stone, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, stone.transform.position.z), Quaternion.Euler(0, 0, UnityEngine.Random.Range(0f, 360f)));
+			Instantiate(stone, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, stone.position.z), Quaternion.Euler(0, 0, UnityEngine.Random.Range(0f, 360f)));
 		}
 	}
 	

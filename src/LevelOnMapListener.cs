@@ -54,11 +54,11 @@ public class LevelOnMapListener : Clickable
 
         // Every level listed in levelsHardCompleted must be opened and have all three stars, or
         // this level stays closed.
-        int levelsOpenNum = levelsHardCompleted.Length;
-        for(int i = 0; i < levelsOpenNum; i++){
-            string levelOpen = levelsHardCompleted[i];
-            bool levelIsCompeted = graph.isOpened(levelOpen) && MAX_STARS_NUM == graph.getStarsNum(levelOpen);
-            isOpened = isOpened && levelIsCompeted;
+        int requiredNum = levelsHardCompleted.Length;
+        for(int i = 0; i < requiredNum; i++){
+            string requiredLevel = levelsHardCompleted[i];
+            bool levelIsHardCompleted = graph.isOpened(requiredLevel) && MAX_STARS_NUM == graph.getStarsNum(requiredLevel);
+            isOpened = isOpened && levelIsHardCompleted;
         }
 
         SpriteInfo curSpriteInfo = null;
@@ -99,7 +99,7 @@ public class LevelOnMapListener : Clickable
             Vector3 offset = new Vector3(0, 0.5f * (starSpriteInfo[0].worldSize.y - curSpriteInfo.worldSize.y) - BORDER_SIZE.y, 0);
             starSpriteInfo[0].prepare();
             LinkedSpriteManager starSpriteManager = (LinkedSpriteManager) starSpriteInfo[0].spriteManagerObject.GetComponent(typeof (LinkedSpriteManager));
-            Sprite starSprite = starSpriteManager.AddSprite
+            starSpriteManager.AddSprite
                 (
                     gameObject,
                     starSpriteInfo[0].worldSize.x,

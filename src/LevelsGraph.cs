@@ -57,7 +57,7 @@ public class LevelsGraph : MonoBehaviour
             string levelName = levelNames[level];
             // Saved score: 0 not completed, else 2 * difficulty + state (1 completed, 2 perfect), as
             // LevelsSerializer writes it; a missing name counts as 0.
-            int stat = (int) (!levelsInfo.Contains(levelName) ? 0 : levelsInfo[levelName]);
+            int stat = (int) (levelsInfo.Contains(levelName) ? levelsInfo[levelName] : 0);
             isLevelCompleted[level] = 0 != stat;
             isLevelPerfectCompleted[level] = 0 != stat && 0 == stat % 2;
             // Maps the score to stars by difficulty: 0 to 0, 1 and 2 to 1, 3 and 4 to 2, 5 and 6 to 3.
@@ -88,7 +88,7 @@ public class LevelsGraph : MonoBehaviour
         return levelId.Contains(levelName) && isLevelPerfectCompleted[(int) levelId[levelName]];
     }
     public virtual int getStarsNum(string levelName){
-        return !levelId.Contains(levelName) ? 0 : starsNum[(int) levelId[levelName]];
+        return levelId.Contains(levelName) ? starsNum[(int) levelId[levelName]] : 0;
     }
     public virtual string  toString(){
         string answ = string.Empty;

@@ -59,16 +59,14 @@ public class LevelsSerializer
     {
         var levels = new Hashtable();
         
-        var md5 = string.Empty;
-        
-       md5 = PlayerPrefs.GetString("LEVEL_PROGRESS_HASH", string.Empty);
+        var md5 = PlayerPrefs.GetString("LEVEL_PROGRESS_HASH", string.Empty);
 
         var n = LEVEL_NAMES.Length;
         for (var i = 0; i < n; ++i)	
         {
-            var str = "LEVEL_PROGRESS_" + LEVEL_NAMES[i];
-            if (PlayerPrefs.HasKey(str))
-                levels[LEVEL_NAMES[i]] = PlayerPrefs.GetInt(str, 0);
+            var prefKey = "LEVEL_PROGRESS_" + LEVEL_NAMES[i];
+            if (PlayerPrefs.HasKey(prefKey))
+                levels[LEVEL_NAMES[i]] = PlayerPrefs.GetInt(prefKey, 0);
         }
         
         var levelsInfoTools = new LevelsInfoTools(levels);
@@ -104,14 +102,14 @@ public class LevelsSerializer
     
     private void writeLevelsInfo(string filename, Hashtable levels)
     {		 
-        var levelsInf = new LevelsInfoTools(levels);
+        var levelsInfoTools = new LevelsInfoTools(levels);
         // The hash covers the whole table and is stored together with every entry.
-        PlayerPrefs.SetString("LEVEL_PROGRESS_HASH",levelsInf.getMD5());
+        PlayerPrefs.SetString("LEVEL_PROGRESS_HASH",levelsInfoTools.getMD5());
         
         foreach (string level in levels.Keys)
         {
-            var str = "LEVEL_PROGRESS_" + level;          
-            PlayerPrefs.SetInt(str, (int)levels[level]);
+            var prefKey = "LEVEL_PROGRESS_" + level;          
+            PlayerPrefs.SetInt(prefKey, (int)levels[level]);
         }
     }
 }

@@ -41,8 +41,7 @@ public class LevelsTouchController : MonoBehaviour
                 if(cleanClicked()) return;//unClick
                 Ray ray = Camera.main.ScreenPointToRay(touch.position);
                 ray.origin = new Vector3(ray.origin.x, ray.origin.y, NEAR_Z);
-                RaycastHit[] hits = null;
-                hits = Physics.RaycastAll(ray);
+                RaycastHit[] hits = Physics.RaycastAll(ray);
                 findClickable(hits);
             }
         }
@@ -59,10 +58,10 @@ public class LevelsTouchController : MonoBehaviour
         int size = hits.Length;
         for(int i = 0; i < size; i++){
             RaycastHit hit = hits[i];
-            Clickable comp = (Clickable) hit.transform.GetComponent(typeof (Clickable));
-            if(comp && !comp.clicked()){
-                lastClicked.Add(comp);
-                comp.performClick();
+            Clickable clickable = (Clickable) hit.transform.GetComponent(typeof (Clickable));
+            if(clickable && !clickable.clicked()){
+                lastClicked.Add(clickable);
+                clickable.performClick();
                 return true;
             }
         }
@@ -77,7 +76,7 @@ public class LevelsTouchController : MonoBehaviour
         if(TouchPhase.Moved == phase) moveTime += Time.deltaTime;
         else if(TouchPhase.Canceled == phase || TouchPhase.Ended == phase) moveTime = 0;
         moved = moved || TouchPhase.Moved == phase;
-        moved = moved && !(TouchPhase.Canceled == phase) && !(TouchPhase.Ended == phase);
+        moved = moved && TouchPhase.Canceled != phase && TouchPhase.Ended != phase;
     }
 
     private bool checkTouches(){

@@ -13,8 +13,8 @@ public class PlayMusicIfNo : MonoBehaviour {
 	/// </summary>
 	public virtual void Awake() {
 		if (null == objectName) return;
-		GameObject find = GameObject.Find(objectName);
-		if (null == find) audio.Play();
+		GameObject existing = GameObject.Find(objectName);
+		if (null == existing) audio.Play();
 	}
 	
 	/// <summary>

@@ -49,7 +49,7 @@ public class RomanNumbersInfo : MonoBehaviour {
 	/// Level n maps to entry n - 1; values outside 1 to 6 give null.
 	/// </summary>
 	public static SpriteInfo getNumberSpriteInfo (int num) {
-		if (!(0 >= num || NUMBERS_NUM < num)) {
+		if (0 < num && NUMBERS_NUM >= num) {
 			return NUMBER[num - 1];
 		}
 		return null;

@@ -19,18 +19,18 @@ public class SpriteAnimation {
 	 */
 	public virtual SpriteAnimationPrepared prepare( SpriteInfo spriteInfo, 
 			LinkedSpriteManager spriteManager) {
-		var currentAnimation = new SpriteAnimationPrepared();
+		var prepared = new SpriteAnimationPrepared();
 		// UV conversion needs the sprite manager's texture, so animations are prepared per manager
 		// rather than stored in UV form.
-		currentAnimation.textureOffset = spriteManager.PixelCoordToUVCoord(spriteInfo.textureOffsetPx);
-		currentAnimation.widthHeightSprite = spriteManager.PixelSpaceToUVSpace(spriteInfo.widthHeightPx);
+		prepared.textureOffset = spriteManager.PixelCoordToUVCoord(spriteInfo.textureOffsetPx);
+		prepared.widthHeightSprite = spriteManager.PixelSpaceToUVSpace(spriteInfo.widthHeightPx);
 		
-		currentAnimation.columns = columns;		
+		prepared.columns = columns;		
 		// The frames array is shared with the prepared instance, not copied.
-		currentAnimation.frames = frames;
-		currentAnimation.fps = fps;
-		currentAnimation.loopCycles = loopCycles;
+		prepared.frames = frames;
+		prepared.fps = fps;
+		prepared.loopCycles = loopCycles;
 	
-		return currentAnimation;
+		return prepared;
 	}
 }

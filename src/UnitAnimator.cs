@@ -55,9 +55,9 @@ public class UnitAnimator : MonoBehaviour{
 		// A castle that already has the upgraded view spawns units straight in the extended look,
 		// so updateView is not needed for them.
 		if(tower.isViewUpdated()){
-			this.spriteInfo = this.extSpriteInfo;
-			this.attackAnimation = this.attackExtAnimation;
-			this.controller.setViewIsUpdated(true);
+			spriteInfo = extSpriteInfo;
+			attackAnimation = attackExtAnimation;
+			controller.setViewIsUpdated(true);
 		}
 		spriteInfo.prepare();
 		spriteManager = (LinkedSpriteManager) spriteInfo.spriteManagerObject.GetComponent(typeof(LinkedSpriteManager));	

@@ -121,25 +121,25 @@ public class UnitController: MonoBehaviour{
 		if(forceIdle) {	
 			setState(UnitState.STAND);
 		} else {
-			// RUN states are treated as the running kind, so they move at IDLE_SPEED but play
-			// MOVE.
-			bool isLeft = UnitIdleState.RUN_RIGHT == idleState || UnitIdleState.RUN_LEFT == idleState;
+			// RUN states move at the unit's speed and play MOVE; MOVE states wander at IDLE_SPEED
+			// and play IDLE.
+			bool isRunning = UnitIdleState.RUN_RIGHT == idleState || UnitIdleState.RUN_LEFT == idleState;
 			bool isRight = UnitIdleState.MOVE_RIGHT == idleState || UnitIdleState.RUN_RIGHT == idleState;
 			float distFromHome = initalPosDefed? Vector3.Distance(cachedTransform.position, initialPos) : 0;
 			// Beyond 40 units from home the wander direction is turned back toward the starting x.
 			if(MathUtils.realGtEq(distFromHome, IDLE_MAX_DIST_FROM_HOME)){							
 				idleState = !MathUtils.realGt(initialPos.x, cachedTransform.position.x)? 
-								(isLeft? UnitIdleState.RUN_LEFT : UnitIdleState.MOVE_LEFT) : 
-								(isLeft? UnitIdleState.RUN_RIGHT : UnitIdleState.MOVE_RIGHT);
+								(isRunning? UnitIdleState.RUN_LEFT : UnitIdleState.MOVE_LEFT) : 
+								(isRunning? UnitIdleState.RUN_RIGHT : UnitIdleState.MOVE_RIGHT);
 			} 
 			if(UnitIdleState.STAND != idleState) {
 								
 				// Target 100 units to the side keeps the unit walking until a path end or a state
 				// change.
-				if(moveTo(cachedTransform.position + Vector3.right * 100 * (!isRight? -1 : 1), !isLeft)){	
+				if(moveTo(cachedTransform.position + Vector3.right * 100 * (!isRight? -1 : 1), !isRunning)){	
 					idleState = !MathUtils.realGt(initialPos.x, cachedTransform.position.x)? 
-									(isLeft? UnitIdleState.RUN_LEFT : UnitIdleState.MOVE_LEFT) : 
-									(isLeft? UnitIdleState.RUN_RIGHT : UnitIdleState.MOVE_RIGHT);
+									(isRunning? UnitIdleState.RUN_LEFT : UnitIdleState.MOVE_LEFT) : 
+									(isRunning? UnitIdleState.RUN_RIGHT : UnitIdleState.MOVE_RIGHT);
 				}
 			} else {
 				setState(UnitState.STAND);
@@ -252,17 +252,17 @@ public class UnitController: MonoBehaviour{
 		} else {
 			setState(!fromIdle?UnitState.MOVE:UnitState.IDLE);	
 			float currSpeed = !fromIdle? speed:IDLE_SPEED;		
-			Vector3 currWayPoint = Vector3.zero;	
+			Vector3 toWayPoint = Vector3.zero;	
 			directionRight = false;
 			// Moving right aims at the next waypoint; moving left at the segment's start.
 			if(MathUtils.realGtEq(target.x, cachedTransform.position.x)){
 				directionRight = true;
 				wayPointIndex += 1;
 			}
-			currWayPoint = waypoints[wayPointIndex] + heightOffset - cachedTransform.position;
-			currWayPoint.z = 0;
+			toWayPoint = waypoints[wayPointIndex] + heightOffset - cachedTransform.position;
+			toWayPoint.z = 0;
 			// EPS is taken off so a unit that has arrived does not count as short of the point.
-			float distToWayPoint = Mathf.Max(currWayPoint.magnitude - MathUtils.EPS, 0);
+			float distToWayPoint = Mathf.Max(toWayPoint.magnitude - MathUtils.EPS, 0);
 			float moveLength = currSpeed * Time.deltaTime;
 			if(MathUtils.realLs(distToWayPoint, moveLength)){
 				// Only at the last or first waypoint is the step clamped and reached reported;
@@ -272,8 +272,8 @@ public class UnitController: MonoBehaviour{
 					reached = true;
 				}
 			}
-			currWayPoint /= currWayPoint.magnitude;
-			cachedTransform.position += currWayPoint * moveLength;
+			toWayPoint /= toWayPoint.magnitude;
+			cachedTransform.position += toWayPoint * moveLength;
 		}
 		return reached;
 	}

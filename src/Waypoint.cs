@@ -99,17 +99,17 @@ public class Waypoint : MonoBehaviour
         
         // The first and last characters of the object name must be digits, or int.Parse throws. A
         // digit 8 or 9 finds a null entry and stops drawing there.
-        var celNum = int.Parse(string.Empty + name[0]);
-        var decNum = int.Parse(string.Empty + name[name.Length - 1]);
+        var firstDigit = int.Parse(string.Empty + name[0]);
+        var lastDigit = int.Parse(string.Empty + name[name.Length - 1]);
         
-        if (null == NUMBERS[celNum])
+        if (null == NUMBERS[firstDigit])
             return;
         
-        var n = NUMBERS[celNum].Count;
+        var n = NUMBERS[firstDigit].Count;
         for (var i = 1; i < n; ++i)
         {
-            var v1 = (Vector2)NUMBERS[celNum][i-1];
-            var v2 = (Vector2)NUMBERS[celNum][i];
+            var v1 = (Vector2)NUMBERS[firstDigit][i-1];
+            var v2 = (Vector2)NUMBERS[firstDigit][i];
             
             // 3 * (0, 5, 0) = (0, 15, 0) lifts the first shape above the sphere.
             Gizmos.DrawLine(transform.position + 3 * new Vector3(0, 5, 0) + (Vector3)v1, transform.position + 3 * new Vector3(0, 5, 0) + (Vector3)v2);
@@ -118,14 +118,14 @@ public class Waypoint : MonoBehaviour
         // A short vertical stroke, y 10 down to 7 at x 7, between the two shapes.
         Gizmos.DrawLine(transform.position + new Vector3(7, 5*2, 0), transform.position + new Vector3(7, 5*2-3, 0));
         
-        if (null == NUMBERS[decNum])
+        if (null == NUMBERS[lastDigit])
             return;
         
-        n = NUMBERS[decNum].Count;
+        n = NUMBERS[lastDigit].Count;
         for (var i = 1; i < n; ++i)
         {
-            var v1 = (Vector2)NUMBERS[decNum][i-1];
-            var v2 = (Vector2)NUMBERS[decNum][i];
+            var v1 = (Vector2)NUMBERS[lastDigit][i-1];
+            var v2 = (Vector2)NUMBERS[lastDigit][i];
             
             // The second shape sits at (13, 15, 0), to the right of the first.
             Gizmos.DrawLine(transform.position + new Vector3(13, 5*3, 0) + (Vector3)v1, transform.position + new Vector3(13, 5*3, 0) + (Vector3)v2);

@@ -20,10 +20,9 @@ public class ZeusLightning : MonoBehaviour
 	{
 		// Placement uses the same bottom-on-enemy offset as the stake.
 		transform.position = enemy.getPos();
-		var _transform = transform;
-		var position = _transform.position;
+		var position = transform.position;
 		position.y = position.y + (0.5f * spriteInfo.worldSize.y - enemy.getHeightOffset());
-		_transform.position = position;
+		transform.position = position;
 
 		spriteInfo.prepare();
 		spriteManager = (LinkedSpriteManager)spriteInfo.spriteManagerObject.GetComponent(typeof(LinkedSpriteManager));
@@ -47,10 +46,9 @@ public class ZeusLightning : MonoBehaviour
 		if (enemy)
 		{
 			transform.position = enemy.getPos();
-			var _transform = transform;
-			var position = _transform.position;
+			var position = transform.position;
 			position.y = position.y + (0.5f * spriteInfo.worldSize.y - enemy.getHeightOffset());
-			_transform.position = position;
+			transform.position = position;
 		}
 	}
 

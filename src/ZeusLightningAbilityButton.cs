@@ -13,17 +13,17 @@ public class ZeusLightningAbilityButton : AbilityButtonBase
 	private static Vector2 INVISIBLE_POINT = new Vector2(5000, 5000);
 	
 	protected override void performAction() {
-		EnemiesManager[] em = (EnemiesManager[])FindObjectsOfType(typeof(EnemiesManager));
-		if(em.Length == 0) return;
+		EnemiesManager[] managers = (EnemiesManager[])FindObjectsOfType(typeof(EnemiesManager));
+		if(managers.Length == 0) return;
 		
-		EnemyController[] enemies = em[0].getRandomVisibleEnemies(lightningsNum);
+		EnemyController[] enemies = managers[0].getRandomVisibleEnemies(lightningsNum);
 		int len = enemies.Length;
 		for(int i = 0; i < len; i++) {
 			// A null entry ends the spawning; later enemies get no bolt.
 			if(!enemies[i]) return;
-			Transform mf = (Transform)Instantiate(lightning, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, lightning.transform.position.z), Quaternion.identity);
-			ZeusLightning l = (ZeusLightning)mf.GetComponent(typeof(ZeusLightning));
-			l.enemy = enemies[i];
+			Transform lightningClone = (Transform)Instantiate(lightning, new Vector3(INVISIBLE_POINT.x, INVISIBLE_POINT.y, lightning.position.z), Quaternion.identity);
+			ZeusLightning zeusLightning = (ZeusLightning)lightningClone.GetComponent(typeof(ZeusLightning));
+			zeusLightning.enemy = enemies[i];
 		}
 	}
 }

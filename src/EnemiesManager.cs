@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using HashtableExt = System.Collections.Hashtable;
-using ArrayListExt = System.Collections.ArrayList;
 using UnityScript.Lang;
 
 /// <summary>
@@ -28,9 +26,9 @@ public class EnemiesManager : EnemiesTracker
 	private int curActiveEnemies = 0;
 	private WaveInfo curWave;
 	private int[] eCountInWave;
-	private HashtableExt curPaths = new HashtableExt();
-	private HashtableExt idWay = new HashtableExt();
-	private HashtableExt enemies = new HashtableExt();
+	private Hashtable curPaths = new Hashtable();
+	private Hashtable idWay = new Hashtable();
+	private Hashtable enemies = new Hashtable();
 	private UnityScript.Lang.Array enemiesToDie = new UnityScript.Lang.Array();
 	private float timeCum;
 	private bool makeEnemiesSlow;
@@ -87,7 +85,7 @@ public class EnemiesManager : EnemiesTracker
 		}
 		foreach (int wayId in curPaths.Keys)
 		{
-			ArrayListExt way = (ArrayListExt)curPaths[wayId];
+			ArrayList way = (ArrayList)curPaths[wayId];
 			int queued = way.Count;
 			if (queued == 0)
 			{
@@ -191,9 +189,9 @@ public class EnemiesManager : EnemiesTracker
 			idWay[instId] = curSW.way;
 			if (!curPaths.Contains(instId))
 			{
-				curPaths[instId] = new ArrayListExt();
+				curPaths[instId] = new ArrayList();
 			}
-			ArrayListExt way = (ArrayListExt)curPaths[instId];
+			ArrayList way = (ArrayList)curPaths[instId];
 			int enemiesNum = curSW.eNumber;
 			// A health of -1 keeps the prefab's own health. Otherwise the prefab itself is
 			// changed, so later clones of it inherit the value.
@@ -211,7 +209,7 @@ public class EnemiesManager : EnemiesTracker
 		}
 		foreach (int wayId in curPaths.Keys)
 		{
-			ArrayListExt way = (ArrayListExt)curPaths[wayId];
+			ArrayList way = (ArrayList)curPaths[wayId];
 			// After reversal the sub-wave order is preserved when popping from the end. Path
 			// showers appended afterwards are popped first, so they run ahead of the wave.
 			way.Reverse();

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using ArrayListExt = System.Collections.ArrayList;
-using HashtableExt = System.Collections.Hashtable;
 using UnityScript.Lang;
 
 /// <summary>
@@ -39,11 +37,11 @@ public class EnemyController : TrackerCallback
 	private Vector3 dir = Vector3.zero;
 	private Vector2 velocity = Vector2.zero;
 	private Vector3 heightOffset = Vector3.zero;
-	private HashtableExt canBeAggred = new HashtableExt();
+	private Hashtable canBeAggred = new Hashtable();
 	private bool aggred;
 	private GameObject aggredUnit;
 	private UnitController aggredUnitController;
-	private ArrayListExt trackers = new ArrayListExt();
+	private ArrayList trackers = new ArrayList();
 	private bool destroyed;
 	
 	private GameObject nearUnit;
